@@ -6,14 +6,11 @@ using SIS;
 using UnityEngine.SceneManagement;
 using Combo;
 using UnityEngine.Analytics;
-using ES2Types;
 using System;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
 using UnityEngine.Events;
 using UnityEngine.Advertisements;
-using UnityEngine.Purchasing;
-using Stores;
 
 /// <summary>
 /// The GameManager is a persistent singleton that handles points and time
@@ -413,8 +410,7 @@ public class GameManager : PersistentSingleton<GameManager>
     /// </summary>
     public virtual void UpdateTeamOnCombat()
     {
-        // This writes to db.txt, but GetCurrentTeam reads the team from hero.txt.
-        ES2.Save<Member>(currentMember, "db.txt?tag=currentTeam");
+        ES2.Save<Member>(currentMember, "hero.txt?tag=currentTeam");
     }
     /// <summary>
     /// Updates the stat of all member.

@@ -65,8 +65,9 @@ public class GamePlayLog : Singleton<GamePlayLog>
     private void OnApplicationQuit()
     {
         string str = "*** End Session After: " + ConvertSecondToTime(Mathf.RoundToInt(Time.time)) + " ***";
-        // This entry goes only into the list and is never saved here.
         log.Add(str);
+        ES2.Save<string>(log, "log.txt?tag=gameplaylog");
+        ES2.Save<CoinsCurrrency>(maxCoinFlyPack, "log.txt?tag=maxCoinFlyPack");
     }
 
     protected void LogOnStageInit()

@@ -16,10 +16,10 @@ public class GameSetup : MonoBehaviour
                     new Enemy ().Create (new CoinsCurrrency (184), new CoinsCurrrency (24), new CoinsCurrrency (48), new CoinsCurrrency (48), 0),
                     new Enemy ().Create (new CoinsCurrrency (276), new CoinsCurrrency (36), new CoinsCurrrency (65), new CoinsCurrrency (65), 0) };                      /*enemy5*/
 
-        // Saving writes the whole enemy array under the tag enemybasestat in hero.txt, so array
+        // Saving writes the whole enemy array under the tag enemybasestat1 in hero.txt, so array
         // order is the tier order a reader gets back; insert new tiers at the end to keep existing
         // indices.
-        ES2.Save (nizbase, "hero.txt?tag=enemybasestat");
+        ES2.Save (nizbase, "hero.txt?tag=enemybasestat1");
 
         List<QuestItem> listquest = new List<QuestItem> ();
         // The second argument is the level the quest unlocks at; the five entries climb 2, 9, 17,

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using Combo;
 
 public class MegatronMovieHandler : MonoBehaviour {

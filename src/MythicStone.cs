@@ -38,15 +38,15 @@ public class MythicStone {
                 heroDmg += percent;
                 Debug.Log("hero dmg: " + percent);
                 break;
-            case 2:
+            case 1:
                 heroHp += percent;
                 Debug.Log("heroHp: " + percent);
                 break;
-            case 3:
+            case 2:
                 artifactDmg += percent;
                 Debug.Log("artifactDmg: " + percent);
                 break;
-            case 4:
+            case 3:
                 goldBonus += percent;
                 Debug.Log("goldBonus: " + percent);
                 break;

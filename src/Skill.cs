@@ -14,7 +14,7 @@ public class Skill
     /// <summary>
     /// Nothing here keeps curPoint between 0 and max; callers must hold that.
     /// </summary>
-    public Skill Create(int curPoint, int max, string name, string ion, string des)
+    public Skill Create(int curPoint, int max, string name, string ion, string des = null)
     {
         return new Skill
         {

@@ -181,6 +181,7 @@ namespace Combo
 		}
 
 		public void ResumeAfterPrestige(){
+			_backTimeReward.backTimeStage = currentStage;
 			InitCritter();
 			currentStage = (int)GameManager.Instance.singleModeData["currentStage"];
 			currentWave  =  (int)GameManager.Instance.singleModeData["currentWave"];

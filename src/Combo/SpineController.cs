@@ -64,7 +64,7 @@ namespace Combo
 
         /// <summary>
         /// Revive delay in seconds, indexed by the rounded critter level, so levels 0–9 give 5 to
-        /// 180 s; a level above 9 goes out of range.
+        /// 180 s; a higher level takes the last entry.
         /// </summary>
         private int[] deadCoolDown = new int[]{ 5, 5, 10 , 15 , 30 , 60, 90, 120 , 150, 180 };
 
@@ -181,7 +181,7 @@ namespace Combo
             model.CancelInvoke("ResetSpeed");
 
 
-            Invoke ("Revive", deadCoolDown[Mathf.RoundToInt( critterStat._level)]);
+            Invoke ("Revive", deadCoolDown[Mathf.Min(Mathf.RoundToInt( critterStat._level), deadCoolDown.Length - 1)]);
 
 		}
 

@@ -218,7 +218,7 @@ namespace Combo
 
             updateBtnUpdateHeroByIndex(memberSlot);
             // This locks the next slot as the new preview. When memberSlot + 1 equals
-            // heroBtnHolder.Length, there is no preview slot left.
+            // heroBtnHolder.Length, there is no preview slot left and nothing is drawn.
             InitButtonUpdateHeroByIndex(memberSlot + 1, true);
         }
 
@@ -430,6 +430,8 @@ namespace Combo
         /// </summary>
         public virtual void InitButtonUpdateHeroByIndex(int slotIndex, bool isLock = false)
         {
+            // An index equal to the holder count is the preview slot past the last hero.
+            if (slotIndex == heroBtnHolder.Length) return;
 
             _heroUpdateObjs.LevelBtn[slotIndex] = heroBtnHolder[slotIndex].Find("LevelUgrade").GetComponent<Button>();
 
@@ -569,12 +571,13 @@ namespace Combo
                 }
 
                 // The skill text is indexed by whole level minus 1 for the current level and by
-                // whole level for the next level. The list therefore needs one more entry than the
-                // highest level that reaches this point.
+                // whole level for the next level; at the top level there is no next entry and the
+                // next-level text is left as it is.
                 if (_fightManager.memberCritter[slotIndex].Hero.skillDesList.Count > 0)
                 {
                     heroDes_curLevel_skill = _fightManager.memberCritter[slotIndex].Hero.skillDesList[Mathf.FloorToInt(PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._level) - 1][1];
-                    heroDes_nextLevel_skill = _fightManager.memberCritter[slotIndex].Hero.skillDesList[Mathf.FloorToInt(PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._level)][1];
+                    if (_fightManager.memberCritter[slotIndex].Hero.skillDesList.ContainsKey(Mathf.FloorToInt(PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._level)))
+                        heroDes_nextLevel_skill = _fightManager.memberCritter[slotIndex].Hero.skillDesList[Mathf.FloorToInt(PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._level)][1];
                 }
             }
             _heroUpdateObjs.heroDes_curLevel_dmg[slotIndex].text = "Dmg: <color=#e48f48>" + _heroUpdateObjs.CurrentAtt[slotIndex].text + "</color>";

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Combo
+{
+    /// <summary>
+    /// Parent of the tutorial dialogues (Dialog). Each finished dialogue records its object name in
+    /// tutorial_done_list, which is kept in db.txt between runs; a dialogue already done is hidden
+    /// when the scene starts, and MegatronMovieHandler reads the list in its Start.
+    /// </summary>
+    public class TutorialManager : MonoBehaviour
+    {
+        public FightManager fightManager;
+
+        [HideInInspector]
+        public List<string> tutorial_done_list = new List<string>();
+
+        /// <summary>
+        /// The wave in which the last tutorial dialogue was finished.
+        /// </summary>
+        [HideInInspector]
+        public int lastTutorWave;
+
+        protected GameManager _gameManager;
+
+        /// <summary>
+        /// Loads the list before any Start reads it.
+        /// </summary>
+        void Awake()
+        {
+            if (ES2.Exists("db.txt?tag=tutorial_done_list"))
+            {
+                tutorial_done_list = ES2.LoadList<string>("db.txt?tag=tutorial_done_list");
+            }
+
+            foreach (Transform child in transform)
+            {
+                if (tutorial_done_list.Contains(child.name))
+                {
+                    child.gameObject.SetActive(false);
+                }
+            }
+        }
+
+        void Start()
+        {
+            _gameManager = GameManager.Instance;
+            _gameManager.GameManagerOnQuit += Save;
+        }
+
+        void OnDestroy()
+        {
+            if (_gameManager != null)
+            {
+                _gameManager.GameManagerOnQuit -= Save;
+            }
+        }
+
+        protected void Save()
+        {
+            // A manager left behind by a reloaded scene writes nothing.
+            if (this == null)
+            {
+                return;
+            }
+            ES2.Save<string>(tutorial_done_list, "db.txt?tag=tutorial_done_list");
+        }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine's Debug and Gizmos (not the real engine): Debug prints a line to
+// the console; Gizmos only keeps its colour (nothing is drawn).
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void Log(object message, Object context) => Console.WriteLine(message);
+        public static void LogFormat(string format, params object[] args) => Console.WriteLine(format, args);
+        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+        public static void LogWarning(object message, Object context) => LogWarning(message);
+        public static void LogError(object message) => Console.WriteLine("Error: " + message);
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogException(Exception exception) => Console.WriteLine("Exception: " + exception);
+    }
+
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine's UnityEngine.Events (not the real engine): UnityAction and
+// UnityEvent, a list of listeners called in order by Invoke. A copy made by Instantiate keeps its listeners.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        internal List<Delegate> m_Calls = new List<Delegate>();
+
+        public void RemoveAllListeners() => m_Calls.Clear();
+        protected void AddCall(Delegate call) { if (call is object) m_Calls.Add(call); }
+        protected void RemoveCall(Delegate call) { int i = m_Calls.LastIndexOf(call); if (i >= 0) m_Calls.RemoveAt(i); }
+
+        internal UnityEventBase CopyWithListeners()
+        {
+            var copy = (UnityEventBase)MemberwiseClone();
+            copy.m_Calls = new List<Delegate>(m_Calls);
+            return copy;
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public void AddListener(UnityAction call) => AddCall(call);
+        public void RemoveListener(UnityAction call) => RemoveCall(call);
+        public void Invoke() { foreach (Delegate d in m_Calls.ToArray()) ((UnityAction)d)(); }
+    }
+}
