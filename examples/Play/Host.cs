@@ -214,7 +214,8 @@ public class Host
         for (; reported < Engine.Errors.Count; reported++)
         {
             Exception e = Engine.Errors[reported];
-            string top = (e.StackTrace ?? "").Split('\n')[0].Trim();
+            string[] frames = (e.StackTrace ?? "").Split('\n').Select(line => line.Trim()).ToArray();
+            string top = frames.FirstOrDefault(line => !line.StartsWith("at System.")) ?? frames[0];
             yield return "error: " + e.GetType().Name + ": " + e.Message + (top.Length > 0 ? " (" + top + ")" : "");
         }
     }

@@ -136,6 +136,7 @@ public static class LevelScene
             enemy.healthUI = HealthBars(slot);
             enemy.models = new CritterSpineModel[5];
             enemy.models_1 = new CritterSpineModel[5];
+            enemy.currentModels = new CritterSpineModel[0]; // as Unity's serializer leaves it
             Transform models = Node("Models", slot.transform).transform;
             Transform models1 = Node("Models1", slot.transform).transform;
             for (int m = 0; m < 5; m++)
@@ -286,7 +287,11 @@ public static class LevelScene
         menu._achievementWindow = Node("Achievements", menuObj.transform, false);
         menu.window = Node("Window", menuObj.transform, false);
         var windowFsm = menu.window.AddComponent<PlayMakerFSM>();
-        windowFsm.AddState("MoveOut", new MoveOut { menu = menu });
+        var slide = new HutongGames.PlayMaker.Actions.Wait();
+        slide.Reset();
+        slide.time = 0.3f;
+        windowFsm.AddState("MoveOut", slide).AddTransition("FINISHED", "Out");
+        windowFsm.AddState("Out", new MoveOut { menu = menu });
         foreach (string name in Art.Menus)
         {
             GameObject page = Node(name, menu.window.transform, false);
@@ -365,7 +370,7 @@ public static class LevelScene
         notify.AddComponent<NotifyHandler>();
     }
 
-    /// <summary>The menu window's "MoveOut" state (MenuHandle.Close): hides its menus and itself.</summary>
+    /// <summary>After the window's "MoveOut" slide (MenuHandle.Close): hides its menus and itself.</summary>
     sealed class MoveOut : FsmStateAction
     {
         public MenuHandle menu;

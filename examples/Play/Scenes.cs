@@ -28,7 +28,7 @@ public static class Scenes
         start.Fader = Picture("Fader", screen.transform);
         start.Fader.color = Color.black;
         start.NextLevel = "Level";
-        start.AutoSkipDelay = 3f;
+        start.AutoSkipDelay = 0f;
     }
 
     public static GameObject Node(string name, Transform parent, bool active = true)
