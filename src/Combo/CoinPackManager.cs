@@ -132,13 +132,14 @@ namespace Combo
         }
 
         /// <summary>
-        /// Only asked while the pack holds something, so an empty pack never looks for the fight.
+        /// Only asked while the pack holds something, so an empty pack never looks for the fight;
+        /// a pack outside a fight is never the courier's.
         /// </summary>
         protected bool IsCourierPack()
         {
             if (_fightManager == null)
             {
-                _fightManager = FightManager.Instance;
+                _fightManager = FindObjectOfType<FightManager>();
             }
             return _fightManager != null && _fightManager.flyPack == this;
         }

@@ -5,8 +5,8 @@ namespace Combo
 {
     /// <summary>
     /// Parent of the tutorial dialogues (Dialog). Each finished dialogue records its object name in
-    /// tutorial_done_list, which is kept in db.txt between runs; a dialogue already done is hidden
-    /// when the scene starts, and MegatronMovieHandler reads the list in its Start.
+    /// tutorial_done_list, which is kept in db.txt between runs; MegatronMovieHandler reads the
+    /// list in its Start.
     /// </summary>
     public class TutorialManager : MonoBehaviour
     {
@@ -33,13 +33,6 @@ namespace Combo
                 tutorial_done_list = ES2.LoadList<string>("db.txt?tag=tutorial_done_list");
             }
 
-            foreach (Transform child in transform)
-            {
-                if (tutorial_done_list.Contains(child.name))
-                {
-                    child.gameObject.SetActive(false);
-                }
-            }
         }
 
         void Start()
