@@ -172,6 +172,7 @@ public static class LevelScene
 
         // The courier and the reward packs.
         fight.flyObj = Btn("Courier", null, "Courier", null, false).gameObject;
+        fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => fight.flyObj.SetActive(false));
         fight.flyObj.AddComponent<Animator>();
         Transform packs = Node("Packs", null).transform;
         fight.flyPack = Pack("Courier", packs);
@@ -221,7 +222,7 @@ public static class LevelScene
         air.btnAirStrike = Btn("Button", airObj.transform, "Air strike", () => air.CheckAirStrikeAvailaible());
         air.numberOfAirStrike = Label("Count", airObj.transform);
         Button fire = CoolDown("Fire", Node("Panel", airObj.transform).transform, "btnAirStrike", "Fire");
-        fire.onClick.AddListener(() => air.StartAirStrikeEnemies());
+        fire.onClick.AddPersistentListener(() => air.StartAirStrikeEnemies());
         air.btnUse = fire.GetComponent<CoolDownButton>();
 
         // Upgrades: milestone (main), artifact (ring) and the five hero holders.
@@ -316,10 +317,10 @@ public static class LevelScene
         fight.adsRewardBox = Box("AdsReward", boxes.transform);
         fight.gemRewardBox = Box("GemReward", boxes.transform);
         fight.offlineMessBox = Box("Offline", boxes.transform);
-        fight.offlineMessBox.btnOk.onClick.AddListener(() => fight.offlinePack.gameObject.SetActive(true));
+        fight.offlineMessBox.btnOk.onClick.AddPersistentListener(() => fight.offlinePack.gameObject.SetActive(true));
         guiManager.messbox = Box("Saved", boxes.transform);
         menu.quitMessBox = Box("Quit", boxes.transform);
-        menu.quitMessBox.btnOk.onClick.AddListener(() => menu.QuitApplication());
+        menu.quitMessBox.btnOk.onClick.AddPersistentListener(() => menu.QuitApplication());
         MessageBox transformium = Box("Transformium", boxes.transform);
         MessageBox prestigeBox = Box("Prestige", boxes.transform);
         boxManager.spartBox = Box("Spart", boxes.transform);
@@ -349,6 +350,8 @@ public static class LevelScene
         fight._prestigeObj = rewardObj;
         Btn("Prestige", global, "Prestige", () =>
         {
+            fight.DestroyCurrentMember();
+            fight.DeactiveAllEnemy();
             game.Prestige();
             fight.ResumeAfterPrestige();
             rewardObj.SetActive(true);

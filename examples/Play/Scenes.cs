@@ -74,7 +74,7 @@ public static class Scenes
         var button = go.AddComponent<Button>();
         if (onClick != null)
         {
-            button.onClick.AddListener(onClick);
+            button.onClick.AddPersistentListener(onClick);
         }
         if (label != null)
         {

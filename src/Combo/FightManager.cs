@@ -170,6 +170,7 @@ namespace Combo
 			curWaveText.text = currentWave + "/" + bossWave;
 			bossAlarm = GetComponent<AudioSource>();
 			InitStage (true);
+			SetupOfflineEarning ();
 			FsmVariables.GlobalVariables.GetFsmGameObject ("GoldDestination").Value = goldDestination;
 			if (GameManager.Instance.playerData.level > 0) {
 				// The courier pack flies in once a minute after the first minute.

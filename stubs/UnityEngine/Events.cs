@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's UnityEngine.Events (not the real engine): UnityAction and
-// UnityEvent, a list of listeners called in order by Invoke. A copy made by Instantiate keeps its listeners.
+// UnityEvent, a list of listeners called in order by Invoke. Persistent listeners stand for the
+// calls wired in the inspector: they run first and RemoveAllListeners keeps them, as in Unity.
+// A copy made by Instantiate keeps its listeners.
 using System;
 using System.Collections.Generic;
 
@@ -11,6 +13,7 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal List<Delegate> m_Calls = new List<Delegate>();
+        internal List<Delegate> m_PersistentCalls = new List<Delegate>();
 
         public void RemoveAllListeners() => m_Calls.Clear();
         protected void AddCall(Delegate call) { if (call is object) m_Calls.Add(call); }
@@ -20,6 +23,7 @@ namespace UnityEngine.Events
         {
             var copy = (UnityEventBase)MemberwiseClone();
             copy.m_Calls = new List<Delegate>(m_Calls);
+            copy.m_PersistentCalls = new List<Delegate>(m_PersistentCalls);
             return copy;
         }
     }
@@ -28,7 +32,13 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
+        /// <summary>Host only: a call wired as the inspector would wire it.</summary>
+        public void AddPersistentListener(UnityAction call) => m_PersistentCalls.Add(call);
         public void RemoveListener(UnityAction call) => RemoveCall(call);
-        public void Invoke() { foreach (Delegate d in m_Calls.ToArray()) ((UnityAction)d)(); }
+        public void Invoke()
+        {
+            foreach (Delegate d in m_PersistentCalls.ToArray()) ((UnityAction)d)();
+            foreach (Delegate d in m_Calls.ToArray()) ((UnityAction)d)();
+        }
     }
 }
