@@ -24,6 +24,7 @@ public class Host
     {
         Application.persistentDataPath = Path.GetFullPath(saveFolder);
         Engine.Reset();
+        IronSourceEvents.Reset();
         Scenes.Register();
     }
 
