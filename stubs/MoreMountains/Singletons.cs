@@ -37,28 +37,9 @@ namespace MoreMountains.Tools
     /// LoadScene, a later copy destroys its own GameObject. A subclass that overrides Awake
     /// without calling base.Awake() gets neither.
     /// </summary>
-    public class PersistentSingleton<T> : MonoBehaviour where T : Component
+    public class PersistentSingleton<T> : Singleton<T> where T : Component
     {
-        protected static T _instance;
-
-        public static T Instance
-        {
-            get
-            {
-                if (_instance == null)
-                {
-                    _instance = FindObjectOfType<T>();
-                    if (_instance == null)
-                    {
-                        GameObject obj = new GameObject(typeof(T).Name);
-                        _instance = obj.AddComponent<T>();
-                    }
-                }
-                return _instance;
-            }
-        }
-
-        protected virtual void Awake()
+        protected override void Awake()
         {
             if (_instance == null || _instance == this)
             {
