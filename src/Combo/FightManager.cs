@@ -184,6 +184,11 @@ namespace Combo
 		public void ResumeAfterPrestige(){
 			_backTimeReward.backTimeStage = currentStage;
 			InitCritter();
+			// Every unlocked hero comes back, so the team can grow: its upgrade buttons are set up
+			// again, as UpdateManager.Start does.
+			for (int i = 0; i <= GameManager.Instance.currentMember.Count; i++) {
+				_updateManager.InitButtonUpdateHeroByIndex (i, i == GameManager.Instance.currentMember.Count);
+			}
 			currentStage = (int)GameManager.Instance.singleModeData["currentStage"];
 			currentWave  =  (int)GameManager.Instance.singleModeData["currentWave"];
 			currrentPartternID = (int)GameManager.Instance.singleModeData["currentPartternID"];

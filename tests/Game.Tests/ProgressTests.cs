@@ -1,0 +1,491 @@
+using System;
+using System.Linq;
+using Combo;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J7 to J14: upgrades, quests, courier, offline earnings, auto tap, air strike,
+    /// prestige and restart, played through the host.</summary>
+    public class ProgressTests
+    {
+        static GameManager Game => GameManager.Instance;
+        static FightManager Fight => FightManager.Instance;
+        static UpdateManager Upgrades => UnityEngine.Object.FindObjectOfType<UpdateManager>();
+
+        const string HeroLevel = "Upgrades/Heroes/Hero0/LevelUgrade";
+        const string Hire = "Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire";
+        const string Ring = "Upgrades/Ring/LevelUp";
+
+        static void Run(Host host, string command)
+        {
+            Assert.Equal("", host.Do(command));
+        }
+
+        static string Coins => Game.currentCoins.GetText();
+
+        static bool Badge(Host host) => host.Find("Upgrades/Badge").activeSelf;
+
+        /// <summary>Quits, then starts again from the same save after changing its saved state.</summary>
+        static Host Restart(Host host, string save, Action<GameManager> change = null)
+        {
+            change?.Invoke(Game);
+            Run(host, "quit");
+            return Play.Level(save);
+        }
+
+        /// <summary>A save last written that many seconds ago (formTime moved back).</summary>
+        static Host Away(long seconds)
+        {
+            string save = Play.NewSave();
+            Run(Play.Level(save), "quit");
+            var single = ES2.LoadDictionary<string, long>("hero.txt?tag=singleMode");
+            single["formTime"] -= seconds;
+            ES2.Save<string, long>(single, "hero.txt?tag=singleMode");
+            return Play.Level(save);
+        }
+
+        /// <summary>Taps with a huge damage until the fight reaches that stage.</summary>
+        static void PlayTo(Host host, int stage)
+        {
+            Game.touchWeapon.damage = new CoinsCurrrency(100000000);
+            for (int i = 0; i < 300 && Fight.currentStage < stage; i++)
+            {
+                Run(host, "tap");
+                Run(host, "wait 0.5");
+            }
+            Assert.Equal(stage, Fight.currentStage);
+            Run(host, "wait 3");
+        }
+
+        // J7 ---------------------------------------------------------------------------------
+
+        [Fact]
+        public void UpgradesTakeTheirCostAndRaiseTheStats()
+        {
+            Host host = Play.Level();
+            Game.IncreaseCoin(new CoinsCurrrency(1000));
+            Run(host, "click " + Hire);
+            Assert.Equal("Optimus", Game.currentMember.Single()._name);
+            Assert.Equal("20", host.Text(HeroLevel + "/Cost"));
+
+            Run(host, "click " + HeroLevel);
+            Assert.Equal("980", Coins);
+            Assert.Equal("16", Game.currentMember[0]._attack.GetText());
+            Assert.Equal("1", host.Text("Upgrades/Heroes/Hero0/SecondLevel/CurrentSecondLevel"));
+            Assert.Equal("40", host.Text(HeroLevel + "/Cost"));
+
+            Run(host, "click " + Ring);
+            Assert.Equal("966", Coins);
+            Assert.Equal("2", host.Text("Upgrades/Ring/Att"));
+            Assert.Equal("2", Game.touchWeapon.damage.GetText());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void HeroStepsAndPromotionsFollowTheirRates()
+        {
+            Host host = Play.Level();
+            Game.IncreaseCoin(new CoinsCurrrency(100000));
+            Run(host, "click " + Hire);
+            Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade/Lock/Hire");
+            Member optimus = Game.currentMember[0], bee = Game.currentMember[1];
+            Assert.Equal("384", bee._attack.GetText()); // 16 x the slot rate 24
+
+            // Optimus below level 2: each step costs twice the last (10 -> 20, 40...), the
+            // promotion 4.5x and multiplies the stats by 5.
+            for (int i = 0; i < 5; i++) Run(host, "click " + HeroLevel);
+            Assert.Equal(100000 - 620, int.Parse(Coins));
+            Assert.Equal("49", optimus._attack.GetText());
+            Assert.Equal("1.44K", host.Text(HeroLevel + "/Cost"));
+            Run(host, "click " + HeroLevel);
+            Assert.Equal(2f, optimus._level);
+            Assert.Equal("245", optimus._attack.GetText());
+            Assert.Equal("2", host.Text("Upgrades/Heroes/Hero0/Level"));
+
+            // Another slot: 1.5x the base 1150 a step, stats x1.3.
+            Assert.Equal("1.72K", host.Text("Upgrades/Heroes/Hero1/LevelUgrade/Cost"));
+            string before = Coins;
+            Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade");
+            Assert.Equal(int.Parse(before) - 1725, int.Parse(Coins));
+            Assert.Equal("499", bee._attack.GetText());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void RingStepsThenLevelsUpOnTheEleventh()
+        {
+            Host host = Play.Level();
+            Game.IncreaseCoin(new CoinsCurrrency(100000));
+            Run(host, "wait 0.1");
+            for (int i = 0; i < 10; i++) Run(host, "click " + Ring);
+            Assert.Equal("10", host.Text("Upgrades/Ring/SecondLevel/Current"));
+            Assert.Equal("24", Game.touchWeaponData.dmg.GetText()); // x1.25 a step below level 2, whole coins
+            CoinsCurrrency last = Game.touchWeaponData.lastUpdateCost;
+            Assert.Equal((last * 10f).GetFormatted(), host.Text(Ring + "/Cost"));
+
+            Run(host, "click " + Ring);
+            Assert.Equal(2, Game.touchWeaponData.level);
+            Assert.Equal("0", host.Text("Upgrades/Ring/SecondLevel/Current"));
+            Assert.Equal("170", Game.touchWeaponData.dmg.GetText()); // 24 x7.12
+            Assert.Equal(Game.touchWeaponData.dmg.GetText(), Game.touchWeapon.damage.GetText());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void MilestonesCostMoreEachTimeAndRaiseHealthThenDamage()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game =>
+            {
+                game.singleModeData["currentStage"] = 10;
+                game.currentCoins = new CoinsCurrrency(2000);
+            });
+            Assert.Equal(new[] { 5, 10 }, Upgrades.mainUpdatePoint);
+            Assert.Equal("+50% Herobot Health", host.Text("Upgrades/Main/Title"));
+            Assert.Equal("284", host.Text("Upgrades/Main/Update/Cost"));
+            Assert.True(Badge(host));
+
+            Run(host, "click Upgrades/Main/Update");
+            Assert.Equal("1716", Coins);
+            Assert.Equal("3000", Game.teamMember[0]._health.GetText());
+            Assert.Equal("+50% Herobot Damage", host.Text("Upgrades/Main/Title"));
+            Assert.Equal("1.60K", host.Text("Upgrades/Main/Update/Cost")); // 284 x 5.666
+
+            Run(host, "click Upgrades/Main/Update");
+            Assert.Equal("18", Game.teamMember[0]._attack.GetText());
+            Assert.Equal(10, Game.singleModeData["mainUpdatePoint"]);
+            Assert.Equal("Next update level 15", host.Text("Upgrades/Main/Title"));
+            Assert.False(host.Find("Upgrades/Main/Update").GetComponent<Button>().interactable);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void WithoutEnoughCoinsTheButtonsAreOffAndNothingChanges()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game => game.singleModeData["currentStage"] = 5);
+            Run(host, "click " + Hire);
+            Game.IncreaseCoin(new CoinsCurrrency(20));
+            Run(host, "wait 0.1");
+            Assert.True(host.Find(HeroLevel).GetComponent<Button>().interactable);
+            Assert.True(host.Find(Ring).GetComponent<Button>().interactable);
+            Assert.False(host.Find("Upgrades/Main/Update").GetComponent<Button>().interactable);
+
+            Game.DecreaseCoin(new CoinsCurrrency(7));
+            Run(host, "wait 0.1");
+            Assert.False(host.Find(HeroLevel).GetComponent<Button>().interactable);
+            Assert.False(host.Find(Ring).GetComponent<Button>().interactable);
+            Upgrades.UpdateHeroLevel(0);
+            Upgrades.UpdateRingLevel();
+            Upgrades.MainUpdate();
+            Assert.Equal("13", Coins);
+            Assert.Equal(1f, Game.currentMember[0]._level);
+            Assert.Equal(0, Game.touchWeaponData.secondLevel);
+            Assert.Equal(new[] { 5 }, Upgrades.mainUpdatePoint);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheUpgradeBadgeShowsAnAffordableHireOrPromotion()
+        {
+            Host host = Play.Level();
+            Game.IncreaseCoin(new CoinsCurrrency(50));
+            Run(host, "wait 0.1");
+            Assert.False(Badge(host)); // no hero unlocked
+            Game.playerData.unlockHeroes.Add(0);
+            Run(host, "wait 0.1");
+            Assert.True(Badge(host)); // hire of slot 0 at 50
+            Game.DecreaseCoin(new CoinsCurrrency(1));
+            Run(host, "wait 0.1");
+            Assert.False(Badge(host));
+
+            Run(host, "click " + Hire);
+            Game.IncreaseCoin(new CoinsCurrrency(5000));
+            for (int i = 0; i < 5; i++) Run(host, "click " + HeroLevel);
+            Assert.True(Badge(host)); // the promotion (1.44K) is next
+            Game.currentCoins = new CoinsCurrrency(1440);
+            Run(host, "wait 0.1");
+            Assert.False(Badge(host)); // the check is strictly more than the cost
+            Assert.Empty(Engine.Errors);
+        }
+
+        // J8 ---------------------------------------------------------------------------------
+
+        [Fact]
+        public void ReachingStageTwoUnlocksOptimusForHire()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game =>
+            {
+                game.singleModeData["currentStage"] = 1;
+                game.singleModeData["currentWave"] = 4;
+            });
+            QuestManager quests = Fight._questManager;
+            Assert.Equal(2, quests.currentQuest.stageRequired);
+            Assert.Empty(Game.playerData.unlockHeroes);
+
+            PlayTo(host, 2);
+            Assert.Equal(new[] { 0 }, Game.playerData.unlockHeroes);
+            Assert.Equal(new[] { 2 }, Game.playerData.rewardedQuest);
+            Assert.Equal(9, quests.currentQuest.stageRequired);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void EveryQuestUpToStage42UnlocksItsHeroThenNoneIsLeft()
+        {
+            string save = Play.NewSave();
+            Restart(Play.Level(save), save, game => game.singleModeData["currentStage"] = 41);
+            Assert.Equal(new[] { 0, 1, 2, 3 }, Game.playerData.unlockHeroes);
+            Assert.Equal(42, Fight._questManager.currentQuest.stageRequired);
+
+            Restart(Play.Level(save), save, game => game.singleModeData["currentStage"] = 42);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Game.playerData.unlockHeroes);
+            Assert.Equal(new[] { 2, 9, 17, 33, 42 }, Game.playerData.rewardedQuest);
+            Assert.Null(Fight._questManager.currentQuest);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void QuestRulesCheckTheLevelAndMarkTheStageRewarded()
+        {
+            Play.Level();
+            Game.playerData.level = 5;
+            var item = new QuestItem().Create("Function", 5, "icon", "FunctionQuest", 7);
+            Assert.True(new CurrencyQuest(item).CheckCondition());
+            Assert.True(new UnlockQuest(item).CheckCondition());
+            Assert.False(new FunctionQuest(item).CheckCondition()); // strictly past the stage
+
+            Game.playerData.level = 6;
+            var function = new FunctionQuest(item);
+            Assert.True(function.CheckCondition());
+            function.Reward();
+            Assert.Equal(new[] { 7 }, Game.playerData.unlockFunction);
+            Assert.Equal(new[] { 5 }, Game.playerData.rewardedQuest);
+            Assert.False(function.CheckCondition());
+            Assert.False(new CurrencyQuest(item).CheckCondition());
+        }
+
+        // J9 ---------------------------------------------------------------------------------
+
+        [Fact]
+        public void TheCourierComesEachMinuteAndItsPackIsPaidCountedAndLogged()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game => game.playerData.level = 1);
+            Run(host, "wait 59");
+            Assert.False(host.Find("Courier").activeSelf);
+            Run(host, "wait 1.1");
+            Assert.True(host.Find("Courier").activeSelf);
+
+            string coins = Coins;
+            Run(host, "click Courier");
+            Assert.False(host.Find("Courier").activeSelf);
+            Assert.Equal("COURIER's REWARD", host.Text("Boxes/AdsReward/Title"));
+            Assert.Equal("+8", host.Text("Boxes/AdsReward/Amount")); // stage 0: 4 coins x 2
+            Run(host, "click Boxes/AdsReward/Ok");
+            Assert.Equal(int.Parse(coins) + 8, int.Parse(Coins));
+            Assert.Equal(1, Game.flyPackCount);
+            Assert.Equal(1, Fight._dailyQuestManager.dailyFlypackCount);
+
+            Run(host, "click Menu/BtnLog");
+            Assert.Contains("Menu/Window/Log/Line(Clone): FlyCount: 1 | amount: 8", host.Look());
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void PastTheSixthPackEveryThirdOffersThreeTimesForAnAd()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game =>
+            {
+                game.playerData.level = 1;
+                game.flyPackCount = 8;
+            });
+            Run(host, "wait 60.1");
+            Run(host, "click Courier");
+            Assert.False(host.Find("Boxes/AdsAsk").activeSelf); // 8: plain reward
+            Run(host, "click Boxes/AdsReward/Ok");
+            Assert.Equal(9, Game.flyPackCount);
+
+            Run(host, "wait 60");
+            string coins = Coins;
+            Run(host, "click Courier");
+            Assert.Equal("X3 COURIER's REWARD", host.Text("Boxes/AdsAsk/Title"));
+            Assert.Equal("+24", host.Text("Boxes/AdsAsk/Amount"));
+            Run(host, "click Boxes/AdsAsk/Ok"); // the stand-in ad is watched
+            Assert.Equal("Thank you for support us", host.Text("Boxes/AdsReward/Text"));
+            Run(host, "click Boxes/AdsReward/Ok");
+            Assert.Equal(int.Parse(coins) + 24, int.Parse(Coins));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void TheTenthCourierOfTheDayPaysTheDailyGems()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game => game.playerData.level = 1);
+            Fight._dailyQuestManager.dailyFlypackCount = 9;
+            Run(host, "wait 60.1");
+            Run(host, "click Courier");
+            Run(host, "click Boxes/AdsReward/Ok");
+            Assert.Equal(10, GameManager.GetCurrentGem());
+            Assert.Equal("DAILY QUEST", host.Text("Boxes/GemReward/Title"));
+            Assert.Empty(Engine.Errors);
+        }
+
+        // J10 --------------------------------------------------------------------------------
+
+        [Fact]
+        public void AnHourAwayPaysAnEighthOfThirtyCourierPacks()
+        {
+            Host host = Away(3600);
+            Assert.True(host.Find("Boxes/Offline").activeSelf);
+            Assert.Equal("8", Fight.flyPack.coin.GetText());
+            // 240 x 3600/28800 = 30 (31 when the save's cut-off fraction of a second counts)
+            int pay = int.Parse(Fight.offlinePack.coin.GetText());
+            Assert.InRange(pay, 30, 31);
+            Assert.Equal("+" + pay, host.Text("Boxes/Offline/Amount"));
+            Run(host, "click Boxes/Offline/Ok");
+            Assert.Equal(pay, int.Parse(Coins));
+            Assert.Equal(0, Game.singleModeData["formTime"]);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void OfflinePayIsCappedAtEightHoursAndNothingForAQuarterHour()
+        {
+            Host host = Away(3 * 86400);
+            Assert.Equal("240", Fight.offlinePack.coin.GetText());
+
+            host = Away(890);
+            Assert.False(host.Find("Boxes/Offline").activeSelf);
+            Assert.Equal("0", Fight.offlinePack.coin.GetText());
+            Assert.Equal(0, Game.singleModeData["formTime"]);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // J11 --------------------------------------------------------------------------------
+
+        [Fact]
+        public void AutoTapCountsDownStopsAndGoesOnAfterARestart()
+        {
+            string save = Play.NewSave();
+            Host host = Play.Level(save);
+            Run(host, "click Touch/Auto");
+            Assert.Equal("05 : 00", host.Text("Touch/AutoTime/countDown"));
+            Run(host, "wait 10");
+            Assert.Equal("04 : 50", host.Text("Touch/AutoTime/countDown"));
+            Assert.InRange(int.Parse(host.Text("HUD/TotalHealth/totalHpText")), 29, 30); // a tap a second
+
+            Run(host, "click Touch/Auto");
+            string hp = host.Text("HUD/TotalHealth/totalHpText");
+            Run(host, "wait 2");
+            Assert.False(host.Find("Touch/AutoTime").activeSelf);
+            Assert.InRange(int.Parse(host.Text("HUD/TotalHealth/totalHpText")), int.Parse(hp) - 1, int.Parse(hp));
+
+            Run(host, "click Touch/Auto");
+            Run(host, "wait 20");
+            host = Restart(host, save);
+            Assert.True(host.Find("Touch/AutoTime").activeSelf);
+            Assert.Equal("04 : 39", host.Text("Touch/AutoTime/countDown"));
+            Run(host, "wait 285");
+            Assert.False(host.Find("Touch/AutoTime").activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // J12 --------------------------------------------------------------------------------
+
+        [Fact]
+        public void AnAirStrikeHitsEveryEnemyAndNoneLeftAsksForTheQuestMenu()
+        {
+            Host host = Play.Level();
+            Run(host, "click AirStrike/Button");
+            Assert.Equal("THERE IS NO AIR STRIKE LEFT", host.Text("Boxes/Transformium/Title"));
+            Run(host, "click Boxes/Transformium/Ok");
+            Assert.True(host.Find("Menu/Window/Quest").activeInHierarchy);
+
+            Game.singleModeData["airStrikeProjectileNumber"] = 2;
+            Run(host, "wait 0.1");
+            Assert.Equal("2", host.Text("AirStrike/Count"));
+            Assert.True(host.Find("AirStrike/Panel").activeSelf);
+            Run(host, "click AirStrike/Panel/Fire");
+            Run(host, "wait 0.1");
+            // 15% of the wave's 40 = 6 on each critter a missile, two critters of 20 each.
+            Assert.Equal("28", host.Text("HUD/TotalHealth/totalHpText"));
+            Run(host, "wait 1.5");
+            Assert.Equal("0", host.Text("HUD/TotalHealth/totalHpText"));
+            Assert.Equal("1", host.Text("AirStrike/Count"));
+            Assert.False(host.Find("AirStrike/Button").GetComponent<Button>().interactable);
+            Run(host, "wait 15");
+            Assert.True(host.Find("AirStrike/Button").GetComponent<Button>().interactable);
+            Assert.False(host.Find("AirStrike/Panel").activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // J13 --------------------------------------------------------------------------------
+
+        [Fact]
+        public void PrestigeStartsTheWarAgainAndPaysRedPowerForTheStageReached()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game =>
+            {
+                game.singleModeData["currentStage"] = 70;
+                game.currentCoins = new CoinsCurrrency(5000);
+            });
+            Assert.Equal(70, Fight.currentStage);
+            Run(host, "click Menu/BtnGlobal");
+            Run(host, "click Menu/Window/Global/Prestige");
+            Assert.Equal(0, Fight.currentStage);
+            Assert.Equal("0", Coins);
+            Assert.Equal(5, Game.currentMember.Count); // every unlocked hero, at its base stats
+            Assert.Equal("12", Game.currentMember[0]._attack.GetText());
+            Assert.Equal(70, Game.playerData.level);
+            Assert.Equal("+98", host.Text("Boxes/Prestige/Amount")); // CaculateSpart(70)
+            Assert.Equal(0f, Fight.memberCritter[0].model.skeletonAnimation.timeScale);
+
+            Run(host, "click Boxes/Prestige/Ok");
+            Run(host, "wait 1");
+            Assert.Equal(98, Game.currentPart);
+            Assert.False(host.Find("PrestigeReward").activeSelf);
+            Assert.Equal(1f, Fight.memberCritter[0].model.skeletonAnimation.timeScale);
+            Assert.Empty(Engine.Errors);
+        }
+
+        // J14 --------------------------------------------------------------------------------
+
+        [Fact]
+        public void RestartClearsTheSavesAndGemsAndLoadsTheLevelAgain()
+        {
+            string save = Play.NewSave();
+            Host host = Restart(Play.Level(save), save, game =>
+            {
+                game.singleModeData["currentStage"] = 12;
+                game.currentCoins = new CoinsCurrrency(5000);
+                game.currentPart = 7;
+                game.IncreaseGem(30);
+            });
+            FightManager before = Fight;
+            Assert.Equal(new[] { 0, 1 }, Game.playerData.unlockHeroes);
+            Run(host, "click Menu/BtnSettings");
+            Run(host, "click Menu/Window/Settings/Restart");
+            Assert.NotSame(before, Fight);
+            Assert.Equal(0, Fight.currentStage);
+            Assert.Equal("0", Coins);
+            Assert.Equal(0, Game.currentPart);
+            Assert.Equal(0, GameManager.GetCurrentGem());
+            Assert.Empty(Game.currentMember);
+            Assert.Empty(Game.playerData.unlockHeroes);
+            Assert.Equal("HUD/Stage: 0", host.Look().Split('\n').Single(line => line.StartsWith("HUD/Stage")));
+
+            host = Restart(host, save);
+            Assert.Equal(0, Fight.currentStage);
+            Assert.Equal(0, GameManager.GetCurrentGem());
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
