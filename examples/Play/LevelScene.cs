@@ -371,6 +371,13 @@ public static class LevelScene
         Label("content", notify.transform);
         Picture("icon", notify.transform);
         notify.AddComponent<NotifyHandler>();
+
+        // Services: Google Analytics and the install record (its APIURL is a setting; it sends only on Android or iOS).
+        GameObject services = Node("Services", null);
+        services.AddComponent<GoogleAnalyticsV4>();
+        SAnalytics install = services.AddComponent<SAnalytics>();
+        install.gameIDAndroid = 1;
+        install.gameIDIOS = 1;
     }
 
     /// <summary>After the window's "MoveOut" slide (MenuHandle.Close): hides its menus and itself.</summary>

@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Combo;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>J20 to J22: services at start, PlayMaker actions, the small parts.</summary>
+    public class PartsTests
+    {
+        [Fact]
+        public void ServicesStartAndTheInstallIsRecordedOnce()
+        {
+            int port;
+            using (var probe = new TcpListener(IPAddress.Loopback, 0))
+            {
+                probe.Start();
+                port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/record/");
+            listener.Start();
+            var requests = new List<string>();
+            var serving = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        lock (requests) requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
+                        context.Response.StatusCode = 200;
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            });
+            serving.Start();
+            TextWriter console = Console.Out;
+            var printed = new StringWriter();
+            string save = Play.NewSave();
+            try
+            {
+                Console.SetOut(printed);
+                Application.platform = RuntimePlatform.Android;
+                for (int run = 0; run < 2; run++)
+                {
+                    Host host = new Host(save);
+                    Engine.LoadScene("Level");
+                    Engine.Find("Services").GetComponent<SAnalytics>().APIURL = "http://127.0.0.1:" + port + "/record/";
+                    for (int frame = 0; frame < 100 && PlayerPrefs.GetInt("sanalytics_requested", 0) == 0; frame++)
+                    {
+                        Engine.Step(Host.Frame);
+                        Thread.Sleep(10);
+                    }
+                    Assert.Equal(1, PlayerPrefs.GetInt("sanalytics_requested", 0));
+                    host.Do("quit");
+                }
+                GameManager.Instance.SubmitEvent("Prestige", new Dictionary<string, object> { { "stage", 3 } });
+                GameManager.Instance.ShareFaceBook();
+                GameManager.Instance.RatingGame();
+            }
+            finally
+            {
+                Application.platform = RuntimePlatform.LinuxPlayer;
+                Console.SetOut(console);
+                listener.Stop();
+                serving.Join();
+            }
+            Assert.Equal(new[] { "POST /record/?game_id=1" }, requests);
+            string log = printed.ToString();
+            Assert.Contains("OneSignal: initialised", log);
+            Assert.Contains("IronSource: init", log);
+            Assert.Contains("GoogleAnalytics screen: Begin game", log);
+            Assert.Contains("GoogleAnalytics event: UserInfo / OnQuit / Stage = 0", log);
+            Assert.Contains("Analytics: Prestige {stage=3}", log);
+            Assert.Contains("Application.OpenURL: http://peltalor.example/robot-arena/", log);
+            Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.tellevel.robotarena", log);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void PlayMakerActionsRunAsTheirStateRunsThem()
+        {
+            new Host(Play.NewSave());
+            var body = new GameObject("Body").AddComponent<Rigidbody>();
+            var other = new GameObject("Other").AddComponent<Rigidbody>();
+            body.Sleep();
+            other.Sleep();
+            PlayMakerFSM fsm = new GameObject("Fsm").AddComponent<PlayMakerFSM>();
+            fsm.gameObject.AddComponent<Rigidbody>().Sleep();
+            var wait = new Wait();
+            wait.Reset();
+            wait.time = 1f;
+            var wake = new WakeUp();
+            wake.Reset();
+            wake.gameObject = new FsmOwnerDefault();
+            var perSecond = new Vector3PerSecond();
+            perSecond.Reset();
+            perSecond.vector3Variable = new FsmVector3 { Value = new Vector3(10f, 0f, 0f) };
+            var turn = new Vector3RotateTowards();
+            turn.Reset();
+            turn.currentDirection.Value = new Vector3(1f, 0f, 0f);
+            turn.targetDirection.Value = new Vector3(0f, 1f, 0f);
+            turn.rotateSpeed = 90f;
+            var wakeAll = new WakeAllRigidBodies();
+            wakeAll.Reset();
+            fsm.AddState("Wait", wait, wake).AddTransition("FINISHED", "Move");
+            fsm.AddState("Move", perSecond, turn);
+            fsm.AddState("WakeAll", wakeAll);
+            fsm.startState = "Wait";
+
+            Engine.Run(0.5f);
+            Assert.Equal("Wait", fsm.ActiveStateName);
+            Assert.False(fsm.GetComponent<Rigidbody>().IsSleeping());
+            Assert.True(body.IsSleeping());
+            Engine.Run(0.55f);
+            Assert.Equal("Move", fsm.ActiveStateName);
+            Assert.Equal(0.5f, perSecond.vector3Variable.Value.x, 3);
+            Engine.Run(0.5f);
+            float angle = (float)(Math.Atan2(turn.currentDirection.Value.y, turn.currentDirection.Value.x) * 180.0 / Math.PI);
+            Assert.InRange(angle, 45f, 50f); // 90 degrees a second, for half a second and a few frames
+            Engine.Run(1f);
+            Assert.Equal(1f, turn.currentDirection.Value.y, 3);
+
+            fsm.SetState("WakeAll");
+            Assert.False(body.IsSleeping());
+            Assert.False(other.IsSleeping());
+
+            Time.timeScale = 0f;
+            var realWait = new Wait();
+            realWait.Reset();
+            realWait.realTime = true;
+            realWait.time = 0.2f;
+            fsm.AddState("RealWait", realWait).AddTransition("FINISHED", "Move");
+            fsm.SetState("RealWait");
+            Engine.Run(0.25f);
+            Time.timeScale = 1f;
+            Assert.Equal("Move", fsm.ActiveStateName);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void StonesRollEachOfTheirFourStats()
+        {
+            var stone = new MythicStone().Create(0);
+            for (int i = 0; i < 200; i++)
+            {
+                stone.RandomAtribute(5);
+            }
+            Assert.All(new[] { stone.heroDmg, stone.heroHp, stone.artifactDmg, stone.goldBonus }, stat => Assert.True(stat > 0));
+            Assert.Equal(1000f, stone.heroDmg + stone.heroHp + stone.artifactDmg + stone.goldBonus);
+        }
+
+        [Fact]
+        public void GameSetupWritesTheTablesTheGameReads()
+        {
+            string save = Play.NewSave();
+            new Host(save);
+            Engine.RegisterScene("Setup", () => new GameObject("Setup").AddComponent<GameSetup>());
+            Engine.LoadScene("Setup");
+            Engine.Step(Host.Frame);
+
+            Play.Level(save);
+            GameManager game = GameManager.Instance;
+            Assert.Equal(new[] { "20", "40", "75", "184", "276" }, game.EnemiesBaseStat.Select(e => e._health.GetText()));
+            Assert.Equal(new[] { 2, 9, 17, 33, 42 }, GameManager.GetQuestList().Select(q => q.stageRequired));
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void RedPowerGrowsByHalfEveryThirtyStages()
+        {
+            Assert.Equal(0, GameManager.CaculateSpart(0));
+            Assert.Equal(30, GameManager.CaculateSpart(30));
+            Assert.Equal(32, GameManager.CaculateSpart(31));
+            Assert.Equal(98, GameManager.CaculateSpart(70));
+        }
+
+        [Fact]
+        public void GlobalUpdatesRaiseTheTeamTheWeaponAndTheDropsAndResetRebuildsThem()
+        {
+            Host host = Play.Level();
+            GameManager game = GameManager.Instance;
+            game.UpdateGlobalAttackStat(50f);
+            Assert.Equal("18", game.teamMember[0]._attack.GetText());
+            Assert.Equal("2", game.touchWeapon.damage.GetText()); // 1.5, shown rounded up
+            game.UpdateGlobalHealthStat(10f);
+            Assert.Equal("2200", game.teamMember[0]._health.GetText());
+            Assert.Equal("2200", game.teamMember[0]._currentHealth.GetText());
+            game.UpdateTeamMemberStat("attack", 1f);
+            Assert.Equal("36", game.teamMember[0]._attack.GetText());
+            game.UpdateTeamMemberStat("health", 1f);
+            Assert.Equal("4400", game.teamMember[0]._health.GetText());
+            game.UpdateDropCoinValue(1f);
+            Assert.Equal((game.EnemiesBaseStat[0]._baseCoin * 2f).GetText(), game.EnemiesBaseStat[0]._coin.GetText());
+            game.ResetAllData();
+            Assert.Equal("12", game.teamMember[0]._attack.GetText());
+            Assert.Equal("2000", game.teamMember[0]._health.GetText());
+            Assert.Equal(game.EnemiesBaseStat[0]._baseCoin.GetText(), game.EnemiesBaseStat[0]._coin.GetText());
+            Assert.Equal(new[] { 0, 1, 2, 3, 4 }, game.playerData.unlockHeroes);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void SpritesCritterHealthAndSpawnedCoinsDoTheirPart()
+        {
+            Host host = Play.Level();
+            Assert.Equal("Quest_active", new SpriteCollection("Hero/UI/UI_1").GetSprite("Quest_active").name);
+
+            GameManager.Instance.playerData.unlockHeroes.Add(0);
+            host.Do("click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
+            SpineController hero = FightManager.Instance.memberCritter[0];
+            var health = hero.gameObject.AddComponent<CritterHealth>();
+            health.healthSlider = hero.GetComponent<Health>().healthSlider;
+            health.initHealth(100, 100);
+            Assert.False(health.TakeDamage(30));
+            Assert.Equal(70f, health.healthSlider.value);
+            Assert.True(health.TakeDamage(80));
+            Assert.Equal(0f, health.healthSlider.value);
+            Assert.Equal(State.Death, hero._currentState);
+
+            CoinPackManager pack = host.Find("Packs/Coins").GetComponent<CoinPackManager>();
+            GameObject coin = Scenes.Node("Coin", pack.transform);
+            coin.AddComponent<BoxCollider2D>();
+            coin.AddComponent<Rigidbody2D>();
+            SpawnItem item = coin.AddComponent<SpawnItem>();
+            pack.coin = new CoinsCurrrency(9);
+            pack.gameObject.SetActive(true);
+            Assert.InRange(coin.GetComponent<BoxCollider2D>().offset.y, -1650f, 0f);
+            Assert.True(coin.GetComponent<Rigidbody2D>().velocity.y >= 3f);
+            host.Do("wait 0.5");
+            Assert.Equal("9", GameManager.Instance.currentCoins.GetText());
+            item.FinishMove();
+            Assert.False(coin.activeSelf);
+            Assert.False(pack.gameObject.activeSelf);
+            Assert.Empty(Engine.Errors);
+        }
+    }
+}
