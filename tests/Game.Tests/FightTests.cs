@@ -17,19 +17,14 @@ namespace Game.Tests
         static SpineEnemyController[] Living() =>
             Fight.enemies.Where(e => e.gameObject.activeSelf && e._currentState != State.Death && e._currentState != State.GetOut).ToArray();
 
-        static void Run(Host host, string command)
-        {
-            Assert.Equal("", host.Do(command));
-        }
-
         /// <summary>Taps with the given tap damage until no enemy of the wave is alive.</summary>
         static void ClearWave(Host host, int damage = 1000000)
         {
             Game.touchWeapon.damage = new CoinsCurrrency(damage);
             for (int i = 0; i < 200 && Living().Length > 0; i++)
             {
-                Run(host, "tap");
-                Run(host, "wait 0.3");
+                Play.Run(host, "tap");
+                Play.Run(host, "wait 0.3");
             }
             Assert.Empty(Living());
         }
@@ -39,7 +34,7 @@ namespace Game.Tests
             Host host = Play.Level();
             for (int i = 0; i < count; i++)
             {
-                Run(host, "click Upgrades/Heroes/Hero" + i + "/LevelUgrade/Lock/Hire");
+                Play.Run(host, "click Upgrades/Heroes/Hero" + i + "/LevelUgrade/Lock/Hire");
             }
             return host;
         }
@@ -51,7 +46,7 @@ namespace Game.Tests
         {
             Fight.currentWave = 4;
             ClearWave(host);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Assert.NotNull(Fight.currentBoss);
         }
 
@@ -72,10 +67,10 @@ namespace Game.Tests
             Assert.Equal("40", host.Text(TotalHp));
             // A press away from the enemies, as a finger on the screen: the shot flies.
             Game.touchWeapon.GetComponent<TouchScript.Gestures.PressGesture>().Press(new Vector3(0f, -3f, 0f));
-            Run(host, "wait 0.05");
+            Play.Run(host, "wait 0.05");
             Assert.NotNull(host.Find("Touch/Shots/touchProjectile"));
             Assert.Equal("40", host.Text(TotalHp));
-            Run(host, "wait 1");
+            Play.Run(host, "wait 1");
             Assert.Null(host.Find("Touch/Shots/touchProjectile"));
             Assert.Equal("39", host.Text(TotalHp));
             Assert.Equal("19", Fight.enemies[2]._health.currentHealth.GetText());
@@ -83,10 +78,10 @@ namespace Game.Tests
             Assert.Equal(1f, Game.touchWeapon.enegrySlider.value);
 
             ClearWave(host, 1);
-            Run(host, "wait 3");
+            Play.Run(host, "wait 3");
             Assert.Equal("4", Game.currentCoins.GetText());
             Assert.Equal("2/5", host.Text("HUD/Wave"));
-            Run(host, "wait 3");
+            Play.Run(host, "wait 3");
             Assert.Equal("4", Game.currentCoins.GetText());
         }
 
@@ -96,19 +91,19 @@ namespace Game.Tests
             Host host = Play.Level();
             for (int i = 0; i < 19; i++)
             {
-                Run(host, "tap");
+                Play.Run(host, "tap");
             }
-            Run(host, "wait 0.5");
+            Play.Run(host, "wait 0.5");
             Assert.Equal("21", host.Text(TotalHp));
-            Run(host, "tap");
-            Run(host, "wait 0.5");
+            Play.Run(host, "tap");
+            Play.Run(host, "wait 0.5");
             Assert.Equal(20f, Game.touchWeapon.enegrySlider.value);
             Assert.Equal("20", host.Text(TotalHp));
-            Run(host, "tap");
-            Run(host, "wait 0.5");
+            Play.Run(host, "tap");
+            Play.Run(host, "wait 0.5");
             Assert.Equal("9", host.Text(TotalHp));
-            Run(host, "tap");
-            Run(host, "wait 0.5");
+            Play.Run(host, "tap");
+            Play.Run(host, "wait 0.5");
             Assert.Equal("8", host.Text(TotalHp));
         }
 
@@ -120,10 +115,10 @@ namespace Game.Tests
             Host host = Play.Level();
             ClearWave(host);
             Assert.Equal("1/5", host.Text("HUD/Wave"));
-            Run(host, "wait 1");
+            Play.Run(host, "wait 1");
             Assert.Equal("2/5", host.Text("HUD/Wave"));
             Assert.Empty(Living());
-            Run(host, "wait 1");
+            Play.Run(host, "wait 1");
             Assert.NotEmpty(Living());
 
             ReachBoss(host);
@@ -132,7 +127,7 @@ namespace Game.Tests
             Assert.True(host.Find("HUD/LeaveBoss").activeSelf);
             Assert.False(host.Find("HUD/CallBoss").activeSelf);
             ClearWave(host);
-            Run(host, "wait 4");
+            Play.Run(host, "wait 4");
             Assert.Equal("1", host.Text("HUD/Stage"));
             Assert.Equal("1/5", host.Text("HUD/Wave"));
             Assert.False(host.Find("HUD/BossTime").activeSelf);
@@ -148,22 +143,22 @@ namespace Game.Tests
             Game.EnemiesBaseStat[3]._attack = new CoinsCurrrency(0);
             Game.EnemiesBaseStat[3]._health = new CoinsCurrrency("1000000000000");
             ReachBoss(host);
-            Run(host, "wait 10");
+            Play.Run(host, "wait 10");
             Assert.Equal("20", host.Text("HUD/BossTime/icon_decepticon/CountDown"));
-            Run(host, "wait 20.5");
+            Play.Run(host, "wait 20.5");
             Assert.False(host.Find("HUD/BossTime").activeSelf);
             Assert.False(host.Find("HUD/LeaveBoss").activeSelf);
             Assert.True(host.Find("HUD/CallBoss").activeSelf);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Assert.Equal("4/5", host.Text("HUD/Wave"));
 
-            Run(host, "click HUD/CallBoss");
+            Play.Run(host, "click HUD/CallBoss");
             Assert.Equal("5/5", host.Text("HUD/Wave"));
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Assert.True(Fight.currentBoss.isBoss);
             Assert.True(host.Find("HUD/BossTime").activeSelf);
             Assert.True(Fight.bossTimeSlider.value > 29f);
-            Run(host, "click HUD/LeaveBoss");
+            Play.Run(host, "click HUD/LeaveBoss");
             Assert.True(host.Find("HUD/CallBoss").activeSelf);
         }
 
@@ -176,7 +171,7 @@ namespace Game.Tests
             CoinsCurrrency boss = Game.EnemiesBaseStat[3]._health;
             ReachBoss(host);
             ClearWave(host);
-            Run(host, "wait 5");
+            Play.Run(host, "wait 5");
             Assert.Equal("10", host.Text("HUD/Stage"));
             Assert.Equal(10L, Game.singleModeData["currentStage"]);
             Assert.Equal((critter * 1.375f).GetText(), Game.EnemiesBaseStat[0]._health.GetText());
@@ -193,7 +188,7 @@ namespace Game.Tests
         {
             Host host = WithHeroes(1);
             Assert.NotNull(host.Find("Map/Fight/Optimus"));
-            Run(host, "wait 5");
+            Play.Run(host, "wait 5");
             Assert.NotEqual("40", host.Text(TotalHp));
             Assert.True(Hero(0)._health.currentHealth < Hero(0)._health.startingHealth);
         }
@@ -202,7 +197,7 @@ namespace Game.Tests
         public void HeroesTargetTheEnemyOfTheirSlotOrTheFirstLivingOne()
         {
             Host host = WithHeroes(3);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             // Wave 1 holds enemies in slots 1 and 2: slot 0's hero takes the first living one.
             Assert.Same(Fight.enemies[1], Hero(0).enemyTarget);
             Assert.Same(Fight.enemies[1], Hero(1).enemyTarget);
@@ -213,12 +208,12 @@ namespace Game.Tests
         public void AHeroAtZeroHealthDiesAndRevivesAfterItsCoolDown()
         {
             Host host = WithHeroes(1);
-            Run(host, "wait 1");
+            Play.Run(host, "wait 1");
             Hero(0)._health.currentHealth = new CoinsCurrrency(1);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Assert.Equal(State.Death, Hero(0)._currentState);
             Assert.False(host.Find("HUD/Skills/Skill0").GetComponent<Button>().interactable);
-            Run(host, "wait 4");
+            Play.Run(host, "wait 4");
             Assert.NotEqual(State.Death, Hero(0)._currentState);
             Assert.True(host.Find("HUD/Skills/Skill0").GetComponent<Button>().interactable);
         }
@@ -229,7 +224,7 @@ namespace Game.Tests
             Host host = WithHeroes(1);
             Hero(0).critterStat._level = 10;
             Hero(0)._health.currentHealth = new CoinsCurrrency(1);
-            Run(host, "wait 3");
+            Play.Run(host, "wait 3");
             Assert.Equal(State.Death, Hero(0)._currentState);
         }
 
@@ -242,7 +237,7 @@ namespace Game.Tests
             ReachBoss(host);
             for (int i = 0; i < 200 && !host.Find("HUD/CallBoss").activeSelf; i++)
             {
-                Run(host, "wait 0.05");
+                Play.Run(host, "wait 0.05");
             }
             Assert.Equal(State.Death, Hero(0)._currentState);
             Assert.False(Fight.currentBoss.isBoss);
@@ -257,15 +252,15 @@ namespace Game.Tests
         public void OptimusUltimateSendsTheAutoTapCube()
         {
             Host host = WithHeroes(1);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             ToughEnemies();
-            Run(host, "click HUD/Skills/Skill0");
-            Run(host, "wait 1.5");
+            Play.Run(host, "click HUD/Skills/Skill0");
+            Play.Run(host, "wait 1.5");
             Assert.True(Game.touchWeapon.autoTapArtifact.activeSelf);
             Assert.False(host.Find("HUD/Skills/Skill0").GetComponent<Button>().interactable);
             Assert.Equal("01 : 29", host.Text("HUD/Skills/Skill0/number"));
             float energy = Game.touchWeapon.enegrySlider.value;
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Assert.True(Game.touchWeapon.enegrySlider.value >= energy + 3);
         }
 
@@ -273,11 +268,11 @@ namespace Game.Tests
         public void BumbleBeeUltimateHitsEveryEnemyWithTheTeamDamage()
         {
             Host host = WithHeroes(2);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             ToughEnemies();
             CoinsCurrrency team = Game.GetAllTeamDamage();
-            Run(host, "click HUD/Skills/Skill1");
-            Run(host, "wait 2");
+            Play.Run(host, "click HUD/Skills/Skill1");
+            Play.Run(host, "wait 2");
             Assert.All(Living(), enemy => Assert.True(enemy._health.currentHealth <= new CoinsCurrrency(100000) - team));
             Assert.False(host.Find("HUD/Skills/Skill1").GetComponent<Button>().interactable);
         }
@@ -286,12 +281,12 @@ namespace Game.Tests
         public void BulkHeadUltimateHealsShieldsAndTaunts()
         {
             Host host = WithHeroes(3);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             SpineController bulk = Hero(2);
             bulk._health.currentHealth = bulk._health.startingHealth * 0.5f;
             CoinsCurrrency before = bulk._health.currentHealth;
-            Run(host, "click HUD/Skills/Skill2");
-            Run(host, "wait 2");
+            Play.Run(host, "click HUD/Skills/Skill2");
+            Play.Run(host, "wait 2");
             Assert.True(bulk._health.currentHealth > before);
             Assert.True(bulk._shield.current > new CoinsCurrrency(0));
             Assert.Same(bulk, Fight.ChooseNearestHeroOrTaunt(0));
@@ -301,12 +296,12 @@ namespace Game.Tests
         public void RatchetUltimateHealsTheTeamAndRevivesTheDead()
         {
             Host host = WithHeroes(4);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Hero(0)._health.TakeDamage(new CoinsCurrrency("1000000000"));
             Hero(1)._health.currentHealth = Hero(1)._health.startingHealth * 0.5f;
             Assert.Equal(State.Death, Hero(0)._currentState);
-            Run(host, "click HUD/Skills/Skill3");
-            Run(host, "wait 3");
+            Play.Run(host, "click HUD/Skills/Skill3");
+            Play.Run(host, "wait 3");
             Assert.NotEqual(State.Death, Hero(0)._currentState);
             Assert.True(Hero(1)._health.currentHealth > Hero(1)._health.startingHealth * 0.7f);
             Assert.Null(host.Find("Map/Fight/HpBall"));
@@ -316,15 +311,15 @@ namespace Game.Tests
         public void MagnusUltimateDropsCoinPacksOnTapsAndBuffsTheTeam()
         {
             Host host = WithHeroes(5);
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             ToughEnemies();
-            Run(host, "click HUD/Skills/Skill4");
-            Run(host, "wait 3");
+            Play.Run(host, "click HUD/Skills/Skill4");
+            Play.Run(host, "wait 3");
             Assert.All(Fight.memberCritter, hero => Assert.True(hero.bonusDamage > 1f));
             CoinsCurrrency coins = Game.currentCoins;
-            Run(host, "tap");
+            Play.Run(host, "tap");
             Assert.True(host.Find("Touch/CoinBags").transform.childCount > 0);
-            Run(host, "wait 0.5");
+            Play.Run(host, "wait 0.5");
             Assert.True(Game.currentCoins > coins);
         }
 
@@ -333,14 +328,14 @@ namespace Game.Tests
         {
             string save = Play.NewSave();
             Host host = Play.Level(save);
-            Run(host, "click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
-            Run(host, "wait 0.5");
+            Play.Run(host, "click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
+            Play.Run(host, "wait 0.5");
             Hero(0).Hero.skillPoint[1].currentPoint = 2;
             Hero(0).Hero.freePointSkill = 3;
-            Run(host, "quit");
+            Play.Run(host, "quit");
 
             host = Play.Level(save);
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.Equal(2, Hero(0).Hero.skillPoint[1].currentPoint);
             Assert.Equal(3, Hero(0).Hero.freePointSkill);
         }

@@ -21,5 +21,11 @@ namespace Game.Tests
             host.Start("Level");
             return host;
         }
+
+        /// <summary>Runs a command that must print nothing, errors included.</summary>
+        public static void Run(Host host, string command)
+        {
+            Assert.Equal("", host.Do(command));
+        }
     }
 }

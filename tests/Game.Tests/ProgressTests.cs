@@ -19,11 +19,6 @@ namespace Game.Tests
         const string Hire = "Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire";
         const string Ring = "Upgrades/Ring/LevelUp";
 
-        static void Run(Host host, string command)
-        {
-            Assert.Equal("", host.Do(command));
-        }
-
         static string Coins => Game.currentCoins.GetText();
 
         static bool Badge(Host host) => host.Find("Upgrades/Badge").activeSelf;
@@ -32,7 +27,7 @@ namespace Game.Tests
         static Host Restart(Host host, string save, Action<GameManager> change = null)
         {
             change?.Invoke(Game);
-            Run(host, "quit");
+            Play.Run(host, "quit");
             return Play.Level(save);
         }
 
@@ -40,7 +35,7 @@ namespace Game.Tests
         static Host Away(long seconds)
         {
             string save = Play.NewSave();
-            Run(Play.Level(save), "quit");
+            Play.Run(Play.Level(save), "quit");
             var single = ES2.LoadDictionary<string, long>("hero.txt?tag=singleMode");
             single["formTime"] -= seconds;
             ES2.Save<string, long>(single, "hero.txt?tag=singleMode");
@@ -53,11 +48,11 @@ namespace Game.Tests
             Game.touchWeapon.damage = new CoinsCurrrency(100000000);
             for (int i = 0; i < 300 && Fight.currentStage < stage; i++)
             {
-                Run(host, "tap");
-                Run(host, "wait 0.5");
+                Play.Run(host, "tap");
+                Play.Run(host, "wait 0.5");
             }
             Assert.Equal(stage, Fight.currentStage);
-            Run(host, "wait 3");
+            Play.Run(host, "wait 3");
         }
 
         // J7 ---------------------------------------------------------------------------------
@@ -67,17 +62,17 @@ namespace Game.Tests
         {
             Host host = Play.Level();
             Game.IncreaseCoin(new CoinsCurrrency(1000));
-            Run(host, "click " + Hire);
+            Play.Run(host, "click " + Hire);
             Assert.Equal("Optimus", Game.currentMember.Single()._name);
             Assert.Equal("20", host.Text(HeroLevel + "/Cost"));
 
-            Run(host, "click " + HeroLevel);
+            Play.Run(host, "click " + HeroLevel);
             Assert.Equal("980", Coins);
             Assert.Equal("16", Game.currentMember[0]._attack.GetText());
             Assert.Equal("1", host.Text("Upgrades/Heroes/Hero0/SecondLevel/CurrentSecondLevel"));
             Assert.Equal("40", host.Text(HeroLevel + "/Cost"));
 
-            Run(host, "click " + Ring);
+            Play.Run(host, "click " + Ring);
             Assert.Equal("966", Coins);
             Assert.Equal("2", host.Text("Upgrades/Ring/Att"));
             Assert.Equal("2", Game.touchWeapon.damage.GetText());
@@ -89,18 +84,18 @@ namespace Game.Tests
         {
             Host host = Play.Level();
             Game.IncreaseCoin(new CoinsCurrrency(100000));
-            Run(host, "click " + Hire);
-            Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade/Lock/Hire");
+            Play.Run(host, "click " + Hire);
+            Play.Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade/Lock/Hire");
             Member optimus = Game.currentMember[0], bee = Game.currentMember[1];
             Assert.Equal("384", bee._attack.GetText()); // 16 x the slot rate 24
 
             // Optimus below level 2: each step costs twice the last (10 -> 20, 40...), the
             // promotion 4.5x and multiplies the stats by 5.
-            for (int i = 0; i < 5; i++) Run(host, "click " + HeroLevel);
+            for (int i = 0; i < 5; i++) Play.Run(host, "click " + HeroLevel);
             Assert.Equal(100000 - 620, int.Parse(Coins));
             Assert.Equal("49", optimus._attack.GetText());
             Assert.Equal("1.44K", host.Text(HeroLevel + "/Cost"));
-            Run(host, "click " + HeroLevel);
+            Play.Run(host, "click " + HeroLevel);
             Assert.Equal(2f, optimus._level);
             Assert.Equal("245", optimus._attack.GetText());
             Assert.Equal("2", host.Text("Upgrades/Heroes/Hero0/Level"));
@@ -108,7 +103,7 @@ namespace Game.Tests
             // Another slot: 1.5x the base 1150 a step, stats x1.3.
             Assert.Equal("1.72K", host.Text("Upgrades/Heroes/Hero1/LevelUgrade/Cost"));
             string before = Coins;
-            Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade");
+            Play.Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade");
             Assert.Equal(int.Parse(before) - 1725, int.Parse(Coins));
             Assert.Equal("499", bee._attack.GetText());
             Assert.Empty(Engine.Errors);
@@ -119,14 +114,14 @@ namespace Game.Tests
         {
             Host host = Play.Level();
             Game.IncreaseCoin(new CoinsCurrrency(100000));
-            Run(host, "wait 0.1");
-            for (int i = 0; i < 10; i++) Run(host, "click " + Ring);
+            Play.Run(host, "wait 0.1");
+            for (int i = 0; i < 10; i++) Play.Run(host, "click " + Ring);
             Assert.Equal("10", host.Text("Upgrades/Ring/SecondLevel/Current"));
             Assert.Equal("24", Game.touchWeaponData.dmg.GetText()); // x1.25 a step below level 2, whole coins
             CoinsCurrrency last = Game.touchWeaponData.lastUpdateCost;
             Assert.Equal((last * 10f).GetFormatted(), host.Text(Ring + "/Cost"));
 
-            Run(host, "click " + Ring);
+            Play.Run(host, "click " + Ring);
             Assert.Equal(2, Game.touchWeaponData.level);
             Assert.Equal("0", host.Text("Upgrades/Ring/SecondLevel/Current"));
             Assert.Equal("170", Game.touchWeaponData.dmg.GetText()); // 24 x7.12
@@ -148,13 +143,13 @@ namespace Game.Tests
             Assert.Equal("284", host.Text("Upgrades/Main/Update/Cost"));
             Assert.True(Badge(host));
 
-            Run(host, "click Upgrades/Main/Update");
+            Play.Run(host, "click Upgrades/Main/Update");
             Assert.Equal("1716", Coins);
             Assert.Equal("3000", Game.teamMember[0]._health.GetText());
             Assert.Equal("+50% Herobot Damage", host.Text("Upgrades/Main/Title"));
             Assert.Equal("1.60K", host.Text("Upgrades/Main/Update/Cost")); // 284 x 5.666
 
-            Run(host, "click Upgrades/Main/Update");
+            Play.Run(host, "click Upgrades/Main/Update");
             Assert.Equal("18", Game.teamMember[0]._attack.GetText());
             Assert.Equal(10, Game.singleModeData["mainUpdatePoint"]);
             Assert.Equal("Next update level 15", host.Text("Upgrades/Main/Title"));
@@ -167,15 +162,15 @@ namespace Game.Tests
         {
             string save = Play.NewSave();
             Host host = Restart(Play.Level(save), save, game => game.singleModeData["currentStage"] = 5);
-            Run(host, "click " + Hire);
+            Play.Run(host, "click " + Hire);
             Game.IncreaseCoin(new CoinsCurrrency(20));
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.True(host.Find(HeroLevel).GetComponent<Button>().interactable);
             Assert.True(host.Find(Ring).GetComponent<Button>().interactable);
             Assert.False(host.Find("Upgrades/Main/Update").GetComponent<Button>().interactable);
 
             Game.DecreaseCoin(new CoinsCurrrency(7));
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.False(host.Find(HeroLevel).GetComponent<Button>().interactable);
             Assert.False(host.Find(Ring).GetComponent<Button>().interactable);
             Upgrades.UpdateHeroLevel(0);
@@ -193,21 +188,21 @@ namespace Game.Tests
         {
             Host host = Play.Level();
             Game.IncreaseCoin(new CoinsCurrrency(50));
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.False(Badge(host)); // no hero unlocked
             Game.playerData.unlockHeroes.Add(0);
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.True(Badge(host)); // hire of slot 0 at 50
             Game.DecreaseCoin(new CoinsCurrrency(1));
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.False(Badge(host));
 
-            Run(host, "click " + Hire);
+            Play.Run(host, "click " + Hire);
             Game.IncreaseCoin(new CoinsCurrrency(5000));
-            for (int i = 0; i < 5; i++) Run(host, "click " + HeroLevel);
+            for (int i = 0; i < 5; i++) Play.Run(host, "click " + HeroLevel);
             Assert.True(Badge(host)); // the promotion (1.44K) is next
             Game.currentCoins = new CoinsCurrrency(1440);
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.False(Badge(host)); // the check is strictly more than the cost
             Assert.Empty(Engine.Errors);
         }
@@ -276,22 +271,22 @@ namespace Game.Tests
         {
             string save = Play.NewSave();
             Host host = Restart(Play.Level(save), save, game => game.playerData.level = 1);
-            Run(host, "wait 59");
+            Play.Run(host, "wait 59");
             Assert.False(host.Find("Courier").activeSelf);
-            Run(host, "wait 1.1");
+            Play.Run(host, "wait 1.1");
             Assert.True(host.Find("Courier").activeSelf);
 
             string coins = Coins;
-            Run(host, "click Courier");
+            Play.Run(host, "click Courier");
             Assert.False(host.Find("Courier").activeSelf);
             Assert.Equal("COURIER's REWARD", host.Text("Boxes/AdsReward/Title"));
             Assert.Equal("+8", host.Text("Boxes/AdsReward/Amount")); // stage 0: 4 coins x 2
-            Run(host, "click Boxes/AdsReward/Ok");
+            Play.Run(host, "click Boxes/AdsReward/Ok");
             Assert.Equal(int.Parse(coins) + 8, int.Parse(Coins));
             Assert.Equal(1, Game.flyPackCount);
             Assert.Equal(1, Fight._dailyQuestManager.dailyFlypackCount);
 
-            Run(host, "click Menu/BtnLog");
+            Play.Run(host, "click Menu/BtnLog");
             Assert.Contains("Menu/Window/Log/Line(Clone): FlyCount: 1 | amount: 8", host.Look());
             Assert.Empty(Engine.Errors);
         }
@@ -305,20 +300,20 @@ namespace Game.Tests
                 game.playerData.level = 1;
                 game.flyPackCount = 8;
             });
-            Run(host, "wait 60.1");
-            Run(host, "click Courier");
+            Play.Run(host, "wait 60.1");
+            Play.Run(host, "click Courier");
             Assert.False(host.Find("Boxes/AdsAsk").activeSelf); // 8: plain reward
-            Run(host, "click Boxes/AdsReward/Ok");
+            Play.Run(host, "click Boxes/AdsReward/Ok");
             Assert.Equal(9, Game.flyPackCount);
 
-            Run(host, "wait 60");
+            Play.Run(host, "wait 60");
             string coins = Coins;
-            Run(host, "click Courier");
+            Play.Run(host, "click Courier");
             Assert.Equal("X3 COURIER's REWARD", host.Text("Boxes/AdsAsk/Title"));
             Assert.Equal("+24", host.Text("Boxes/AdsAsk/Amount"));
-            Run(host, "click Boxes/AdsAsk/Ok"); // the stand-in ad is watched
+            Play.Run(host, "click Boxes/AdsAsk/Ok"); // the stand-in ad is watched
             Assert.Equal("Thank you for support us", host.Text("Boxes/AdsReward/Text"));
-            Run(host, "click Boxes/AdsReward/Ok");
+            Play.Run(host, "click Boxes/AdsReward/Ok");
             Assert.Equal(int.Parse(coins) + 24, int.Parse(Coins));
             Assert.Empty(Engine.Errors);
         }
@@ -329,9 +324,9 @@ namespace Game.Tests
             string save = Play.NewSave();
             Host host = Restart(Play.Level(save), save, game => game.playerData.level = 1);
             Fight._dailyQuestManager.dailyFlypackCount = 9;
-            Run(host, "wait 60.1");
-            Run(host, "click Courier");
-            Run(host, "click Boxes/AdsReward/Ok");
+            Play.Run(host, "wait 60.1");
+            Play.Run(host, "click Courier");
+            Play.Run(host, "click Boxes/AdsReward/Ok");
             Assert.Equal(10, GameManager.GetCurrentGem());
             Assert.Equal("DAILY QUEST", host.Text("Boxes/GemReward/Title"));
             Assert.Empty(Engine.Errors);
@@ -349,7 +344,7 @@ namespace Game.Tests
             int pay = int.Parse(Fight.offlinePack.coin.GetText());
             Assert.InRange(pay, 30, 31);
             Assert.Equal("+" + pay, host.Text("Boxes/Offline/Amount"));
-            Run(host, "click Boxes/Offline/Ok");
+            Play.Run(host, "click Boxes/Offline/Ok");
             Assert.Equal(pay, int.Parse(Coins));
             Assert.Equal(0, Game.singleModeData["formTime"]);
             Assert.Empty(Engine.Errors);
@@ -375,24 +370,24 @@ namespace Game.Tests
         {
             string save = Play.NewSave();
             Host host = Play.Level(save);
-            Run(host, "click Touch/Auto");
+            Play.Run(host, "click Touch/Auto");
             Assert.Equal("05 : 00", host.Text("Touch/AutoTime/countDown"));
-            Run(host, "wait 10");
+            Play.Run(host, "wait 10");
             Assert.Equal("04 : 50", host.Text("Touch/AutoTime/countDown"));
             Assert.InRange(int.Parse(host.Text("HUD/TotalHealth/totalHpText")), 29, 30); // a tap a second
 
-            Run(host, "click Touch/Auto");
+            Play.Run(host, "click Touch/Auto");
             string hp = host.Text("HUD/TotalHealth/totalHpText");
-            Run(host, "wait 2");
+            Play.Run(host, "wait 2");
             Assert.False(host.Find("Touch/AutoTime").activeSelf);
             Assert.InRange(int.Parse(host.Text("HUD/TotalHealth/totalHpText")), int.Parse(hp) - 1, int.Parse(hp));
 
-            Run(host, "click Touch/Auto");
-            Run(host, "wait 20");
+            Play.Run(host, "click Touch/Auto");
+            Play.Run(host, "wait 20");
             host = Restart(host, save);
             Assert.True(host.Find("Touch/AutoTime").activeSelf);
             Assert.Equal("04 : 39", host.Text("Touch/AutoTime/countDown"));
-            Run(host, "wait 285");
+            Play.Run(host, "wait 285");
             Assert.False(host.Find("Touch/AutoTime").activeSelf);
             Assert.Empty(Engine.Errors);
         }
@@ -403,24 +398,24 @@ namespace Game.Tests
         public void AnAirStrikeHitsEveryEnemyAndNoneLeftAsksForTheQuestMenu()
         {
             Host host = Play.Level();
-            Run(host, "click AirStrike/Button");
+            Play.Run(host, "click AirStrike/Button");
             Assert.Equal("THERE IS NO AIR STRIKE LEFT", host.Text("Boxes/Transformium/Title"));
-            Run(host, "click Boxes/Transformium/Ok");
+            Play.Run(host, "click Boxes/Transformium/Ok");
             Assert.True(host.Find("Menu/Window/Quest").activeInHierarchy);
 
             Game.singleModeData["airStrikeProjectileNumber"] = 2;
-            Run(host, "wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.Equal("2", host.Text("AirStrike/Count"));
             Assert.True(host.Find("AirStrike/Panel").activeSelf);
-            Run(host, "click AirStrike/Panel/Fire");
-            Run(host, "wait 0.1");
+            Play.Run(host, "click AirStrike/Panel/Fire");
+            Play.Run(host, "wait 0.1");
             // 15% of the wave's 40 = 6 on each critter a missile, two critters of 20 each.
             Assert.Equal("28", host.Text("HUD/TotalHealth/totalHpText"));
-            Run(host, "wait 1.5");
+            Play.Run(host, "wait 1.5");
             Assert.Equal("0", host.Text("HUD/TotalHealth/totalHpText"));
             Assert.Equal("1", host.Text("AirStrike/Count"));
             Assert.False(host.Find("AirStrike/Button").GetComponent<Button>().interactable);
-            Run(host, "wait 15");
+            Play.Run(host, "wait 15");
             Assert.True(host.Find("AirStrike/Button").GetComponent<Button>().interactable);
             Assert.False(host.Find("AirStrike/Panel").activeSelf);
             Assert.Empty(Engine.Errors);
@@ -438,8 +433,8 @@ namespace Game.Tests
                 game.currentCoins = new CoinsCurrrency(5000);
             });
             Assert.Equal(70, Fight.currentStage);
-            Run(host, "click Menu/BtnGlobal");
-            Run(host, "click Menu/Window/Global/Prestige");
+            Play.Run(host, "click Menu/BtnGlobal");
+            Play.Run(host, "click Menu/Window/Global/Prestige");
             Assert.Equal(0, Fight.currentStage);
             Assert.Equal("0", Coins);
             Assert.Equal(5, Game.currentMember.Count); // every unlocked hero, at its base stats
@@ -448,8 +443,8 @@ namespace Game.Tests
             Assert.Equal("+98", host.Text("Boxes/Prestige/Amount")); // CaculateSpart(70)
             Assert.Equal(0f, Fight.memberCritter[0].model.skeletonAnimation.timeScale);
 
-            Run(host, "click Boxes/Prestige/Ok");
-            Run(host, "wait 1");
+            Play.Run(host, "click Boxes/Prestige/Ok");
+            Play.Run(host, "wait 1");
             Assert.Equal(98, Game.currentPart);
             Assert.False(host.Find("PrestigeReward").activeSelf);
             Assert.Equal(1f, Fight.memberCritter[0].model.skeletonAnimation.timeScale);
@@ -471,8 +466,8 @@ namespace Game.Tests
             });
             FightManager before = Fight;
             Assert.Equal(new[] { 0, 1 }, Game.playerData.unlockHeroes);
-            Run(host, "click Menu/BtnSettings");
-            Run(host, "click Menu/Window/Settings/Restart");
+            Play.Run(host, "click Menu/BtnSettings");
+            Play.Run(host, "click Menu/Window/Settings/Restart");
             Assert.NotSame(before, Fight);
             Assert.Equal(0, Fight.currentStage);
             Assert.Equal("0", Coins);
