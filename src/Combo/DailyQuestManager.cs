@@ -25,8 +25,6 @@ namespace Combo
         /// </summary>
         protected long countDay;
 
-        protected GameManager _gameManager;
-
         void Awake()
         {
             countDay = Today();
@@ -43,16 +41,7 @@ namespace Combo
 
         void Start()
         {
-            _gameManager = GameManager.Instance;
-            _gameManager.GameManagerOnQuit += Save;
-        }
-
-        void OnDestroy()
-        {
-            if (_gameManager != null)
-            {
-                _gameManager.GameManagerOnQuit -= Save;
-            }
+            GameManager.Instance.GameManagerOnQuit += Save;
         }
 
         /// <summary>
@@ -83,11 +72,6 @@ namespace Combo
 
         protected void Save()
         {
-            // A manager left behind by a reloaded scene writes nothing.
-            if (this == null)
-            {
-                return;
-            }
             ES2.Save<long>(countDay, "db.txt?tag=dailyFlypackDay");
             ES2.Save<int>(dailyFlypackCount, "db.txt?tag=dailyFlypackCount");
         }

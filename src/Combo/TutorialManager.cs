@@ -21,8 +21,6 @@ namespace Combo
         [HideInInspector]
         public int lastTutorWave;
 
-        protected GameManager _gameManager;
-
         /// <summary>
         /// Loads the list before any Start reads it.
         /// </summary>
@@ -32,30 +30,15 @@ namespace Combo
             {
                 tutorial_done_list = ES2.LoadList<string>("db.txt?tag=tutorial_done_list");
             }
-
         }
 
         void Start()
         {
-            _gameManager = GameManager.Instance;
-            _gameManager.GameManagerOnQuit += Save;
-        }
-
-        void OnDestroy()
-        {
-            if (_gameManager != null)
-            {
-                _gameManager.GameManagerOnQuit -= Save;
-            }
+            GameManager.Instance.GameManagerOnQuit += Save;
         }
 
         protected void Save()
         {
-            // A manager left behind by a reloaded scene writes nothing.
-            if (this == null)
-            {
-                return;
-            }
             ES2.Save<string>(tutorial_done_list, "db.txt?tag=tutorial_done_list");
         }
     }
