@@ -121,10 +121,6 @@ namespace HutongGames.PlayMaker
         public FsmState ActiveState { get; private set; }
         public string ActiveStateName => ActiveState == null ? null : ActiveState.Name;
 
-        /// <summary>Names of the events sent, oldest first.</summary>
-        public List<string> SentEvents { get; } = new List<string>();
-        public FsmEvent LastEvent { get; private set; }
-
         public FsmState AddState(string name, params FsmStateAction[] actions)
         {
             var state = new FsmState(name, actions);
@@ -153,8 +149,6 @@ namespace HutongGames.PlayMaker
         public void Event(FsmEvent fsmEvent)
         {
             if (fsmEvent == null) return;
-            LastEvent = fsmEvent;
-            SentEvents.Add(fsmEvent.Name);
             if (ActiveState != null && ActiveState.Transitions.TryGetValue(fsmEvent.Name, out string next))
                 SetState(next);
         }

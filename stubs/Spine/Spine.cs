@@ -173,12 +173,6 @@ namespace Spine
 
         public SkeletonData Data => data;
 
-        /// <summary>The entry playing on the track, or null.</summary>
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            return trackIndex >= 0 && trackIndex < tracks.Count ? tracks[trackIndex] : null;
-        }
-
         /// <summary>Plays the named animation on the track from its start, replacing what was there.</summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {

@@ -10,13 +10,13 @@ namespace Spine.Unity
     /// The skeleton asset: a shared engine object holding the SkeletonData, so a copy made by
     /// Instantiate points at the same asset, as in Unity.
     /// </summary>
-    public class SkeletonDataAsset : ScriptableObject
+    public class SkeletonDataAsset : UnityEngine.Object
     {
         public SkeletonData skeletonData;
 
         public static SkeletonDataAsset Create(SkeletonData data)
         {
-            SkeletonDataAsset asset = CreateInstance<SkeletonDataAsset>();
+            SkeletonDataAsset asset = new SkeletonDataAsset();
             asset.skeletonData = data;
             asset.name = data == null ? "SkeletonData" : data.name;
             return asset;

@@ -29,9 +29,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        /// <summary>The last trigger set (there is no state machine to consume it).</summary>
-        public string lastTrigger { get; private set; }
-        public void SetTrigger(string name) { lastTrigger = name; }
+        public void SetTrigger(string name) { }
     }
 
     public class Renderer : Component

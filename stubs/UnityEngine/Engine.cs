@@ -91,7 +91,7 @@ namespace UnityEngine
         public static void Press(KeyCode key) => s_NextPress.Add(key);
 
         /// <summary>One frame: time advances (dt x timeScale; unscaled by dt), Start for new behaviours, Update,
-        /// Invoke timers, coroutines, LateUpdate, end-of-frame destroys, then a scene load requested in the frame.</summary>
+        /// Invoke timers, coroutines, end-of-frame destroys, then a scene load requested in the frame.</summary>
         public static void Step(float dt)
         {
             if (s_InFrame) throw new InvalidOperationException("Engine.Step called inside a frame.");
@@ -112,8 +112,6 @@ namespace UnityEngine
                     if (!mb.m_Destroyed && mb.m_OnEnableSent && mb.m_Started) Send(mb, "Update");
                 RunTimers();
                 RunCoroutines();
-                foreach (MonoBehaviour mb in all)
-                    if (!mb.m_Destroyed && mb.m_OnEnableSent && mb.m_Started) Send(mb, "LateUpdate");
                 RunDestroys();
             }
             finally { s_InFrame = false; s_FramePress.Clear(); }

@@ -198,11 +198,4 @@ namespace UnityEngine
             return copy;
         }
     }
-
-    /// <summary>Stand-in for Unity's ScriptableObject: a plain data asset.</summary>
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
-        public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
-    }
 }
