@@ -30,7 +30,6 @@ namespace UnityEngine
         }
         public static int targetFrameRate { get; set; } = -1;
         public static bool isPlaying => true;
-        public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
         public static void OpenURL(string url) => Console.WriteLine("Application.OpenURL: " + url);
         public static void Quit() { Console.WriteLine("Application.Quit"); Engine.QuitRequested = true; }
     }

@@ -19,7 +19,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
         public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = isActiveAndEnabled && clip is object; }

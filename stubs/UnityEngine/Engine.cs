@@ -26,7 +26,6 @@ namespace UnityEngine
         internal static HashSet<object> s_FramePress = new HashSet<object>();
         static HashSet<object> s_NextPress = new HashSet<object>();
         internal static int s_BuildDepth;
-        internal static string s_ActiveScene = "";
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
         static string s_PendingScene;
         static bool s_InFrame;
@@ -45,7 +44,7 @@ namespace UnityEngine
             foreach (GameObject go in s_Objects) { go.m_Destroyed = true; foreach (Component c in go.m_Components) c.m_Destroyed = true; }
             s_Objects.Clear(); s_Components.Clear(); s_Resources.Clear(); s_Scenes.Clear(); s_Buttons.Clear();
             s_FramePress.Clear(); s_NextPress.Clear(); s_Timers.Clear(); s_Coroutines.Clear(); s_Destroys.Clear();
-            s_PendingScene = null; s_ActiveScene = ""; s_BuildDepth = 0; s_InFrame = false;
+            s_PendingScene = null; s_BuildDepth = 0; s_InFrame = false;
             Errors.Clear(); QuitRequested = false; FrameCount = 0;
             Time.ResetClock();
             PlayerPrefs.DropCache();
@@ -178,7 +177,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in Roots) if (!go.m_Persistent) DestroyNow(go);
             Compact();
-            s_ActiveScene = name;
             Time.s_LevelTime = 0;
             s_BuildDepth++;
             try { s_Scenes[name](); } finally { s_BuildDepth--; }

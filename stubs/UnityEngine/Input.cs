@@ -17,9 +17,7 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetButtonDown(string buttonName) => Button(buttonName);
-        public static bool GetButton(string buttonName) => Button(buttonName);
         public static bool GetKeyDown(KeyCode key) => Engine.s_FramePress.Contains(key);
-        public static bool GetKey(KeyCode key) => Engine.s_FramePress.Contains(key);
 
         static bool Button(string name)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => m_Name;
         internal virtual void SetName(string value) => m_Name = value ?? "";
-        public int GetInstanceID() => m_Id;
         public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
         static bool IsNull(Object o) => o is null || o.m_Destroyed;
@@ -38,7 +37,6 @@ namespace UnityEngine
         // ---- Destroy ----
         public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -38,13 +38,9 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => Set(key, "int", value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         public static int GetInt(string key, int defaultValue = 0) => Get(key, "int") is string s ? int.Parse(s, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
-        public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
-        public static float GetFloat(string key, float defaultValue = 0f) => Get(key, "float") is string s ? float.Parse(s, System.Globalization.CultureInfo.InvariantCulture) : defaultValue;
         public static void SetString(string key, string value) => Set(key, "string", value ?? "");
         public static string GetString(string key, string defaultValue = "") => Get(key, "string") ?? defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             if (s_Values is null) return;

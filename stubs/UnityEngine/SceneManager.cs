@@ -2,16 +2,10 @@
 // the ones the host registered with Engine.RegisterScene; loading one works as Engine.LoadScene.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         /// <summary>Destroys every object not kept by DontDestroyOnLoad, resets Time.timeSinceLevelLoad and
         /// builds the named scene: at the end of the frame when called during one, else at once.</summary>
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Engine.s_ActiveScene };
     }
 }

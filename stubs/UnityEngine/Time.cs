@@ -12,10 +12,8 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)s_Time;
-        public static float unscaledTime => (float)s_Unscaled;
         public static float timeSinceLevelLoad => (float)s_LevelTime;
         public static float realtimeSinceStartup => (float)s_Unscaled;
-        public static int frameCount => Engine.FrameCount;
         public static float timeScale
         {
             get => s_TimeScale;

@@ -34,8 +34,6 @@ namespace UnityEngine
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public Transform root => m_Parent is null ? this : m_Parent.root;
         public int childCount => m_Children.Count;
-        public Transform GetChild(int index) => m_Children[index];
-        public int GetSiblingIndex() => m_Parent is null ? 0 : m_Parent.m_Children.IndexOf(this);
 
         public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)

@@ -14,7 +14,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(System.Globalization.CultureInfo.InvariantCulture));
     }
 
-    public sealed class WWW : CustomYieldInstruction, IDisposable
+    public sealed class WWW : CustomYieldInstruction
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         volatile bool m_Done;
@@ -42,10 +42,8 @@ namespace UnityEngine
         }
 
         public string url { get; }
-        public bool isDone => m_Done;
         public string error => m_Done ? m_Error : null;
         public string text => m_Done ? m_Text : "";
         public override bool keepWaiting => !m_Done;
-        public void Dispose() { }
     }
 }
