@@ -137,8 +137,10 @@ namespace Combo
             {
                 coolDownTime--;
                 numberText.text = ConverSecondToMin(Mathf.FloorToInt(coolDownTime));
-                // Saved on every tick so that Awake can restore the remainder.
+                // Saved on every tick so that Awake can restore the remainder, with the time of
+                // the tick that OnEnable measures the time away from.
                 GameManager.Instance.singleModeData[buttonSlot] = (long)coolDownTime;
+                OfflineCoolDown();
                 yield return new WaitForSeconds(1);
             }
             layer.gameObject.SetActive(false);
@@ -205,7 +207,7 @@ namespace Combo
         }
 
         /// <summary>
-        /// Stamps the start time that OnEnable measures offline time against.
+        /// Stamps the time of the saved remainder, which OnEnable measures offline time against.
         /// </summary>
         protected void OfflineCoolDown()
         {

@@ -25,6 +25,7 @@ public class CritterHealth : MonoBehaviour {
     public void initHealth(int health,int current){
         startingHealth = health;
         currentHealth = current;
+        isDead = false;
 
         healthSlider.gameObject.SetActive(true);
         healthSlider.maxValue = health;
@@ -38,7 +39,7 @@ public class CritterHealth : MonoBehaviour {
 			healthSlider.value = currentHealth;
         playerAudio.Play ();
 
-        // The isDead check guards against running Death twice, but nothing shown ever sets isDead.
+        // The isDead check guards against running Death twice.
         if(currentHealth <= 0 && !isDead)
         {
             Death ();
@@ -52,6 +53,7 @@ public class CritterHealth : MonoBehaviour {
 
     void Death ()
 		{
+			isDead = true;
 			// Clamps the bar to zero, since health may have dropped below zero.
 			healthSlider.value = 0;
 
