@@ -17,6 +17,9 @@ public static class LevelScene
         new Vector3(4f, 0f, 0f), new Vector3(5f, 1.5f, 0f), new Vector3(5f, -1.5f, 0f), new Vector3(6.5f, 1f, 0f), new Vector3(6.5f, -1f, 0f),
     };
 
+    /// <summary>The install record's APIURL (the start's --install-url); null keeps the code's.</summary>
+    public static string InstallUrl;
+
     /// <summary>A hero prefab (Resources "RoboHero/" + name), as FightManager instantiates it.</summary>
     public static GameObject Hero(string name)
     {
@@ -70,7 +73,7 @@ public static class LevelScene
         });
     }
 
-    static MessageBox Box(string name, Transform parent)
+    static MessageBox Box(string name, Transform parent, bool okOnly = false)
     {
         GameObject go = Node(name, parent, false);
         var box = go.AddComponent<MessageBox>();
@@ -80,7 +83,7 @@ public static class LevelScene
         box.cost = Label("Cost", go.transform);
         box.iconReward = Picture("Icon", go.transform);
         box.btnOk = Btn("Ok", go.transform, "OK", () => go.SetActive(false));
-        box.btnCancel = Btn("Cancel", go.transform, "Cancel", () => go.SetActive(false));
+        box.btnCancel = okOnly ? null : Btn("Cancel", go.transform, "Cancel", () => go.SetActive(false));
         return box;
     }
 
@@ -173,6 +176,8 @@ public static class LevelScene
         // The courier and the reward packs.
         fight.flyObj = Btn("Courier", null, "Courier", null, false).gameObject;
         fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => fight.flyObj.SetActive(false));
+        fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => fight.IncreaseFlyPackCount());
+        fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => playLog.LogFlyCoins());
         fight.flyObj.AddComponent<Animator>();
         Transform packs = Node("Packs", null).transform;
         fight.flyPack = Pack("Courier", packs);
@@ -306,6 +311,8 @@ public static class LevelScene
         Transform settings = menu.window.transform.Find("Settings");
         Btn("Restart", settings, "Restart", () => fight.RestartGame());
         Btn("Quit", settings, "Quit", () => menu.QuitApplication());
+        Btn("Share", settings, "Share", () => game.ShareFaceBook());
+        Btn("Rate", settings, "Rate", () => game.RatingGame());
         guiManager._menuHandle = menu;
         playLog.logHolder = menu.window.transform.Find("Log").gameObject;
         playLog.logItem = Engine.Prefab(() => Node("Line", null)).AddComponent<Text>();
@@ -322,7 +329,7 @@ public static class LevelScene
         menu.quitMessBox = Box("Quit", boxes.transform);
         menu.quitMessBox.btnOk.onClick.AddPersistentListener(() => menu.QuitApplication());
         MessageBox transformium = Box("Transformium", boxes.transform);
-        MessageBox prestigeBox = Box("Prestige", boxes.transform);
+        MessageBox prestigeBox = Box("Prestige", boxes.transform, true);
         boxManager.spartBox = Box("Spart", boxes.transform);
         boxManager.gemBox = Box("Gem", boxes.transform);
         boxManager.askBox = Box("Ask", boxes.transform);
@@ -378,6 +385,10 @@ public static class LevelScene
         SAnalytics install = services.AddComponent<SAnalytics>();
         install.gameIDAndroid = 1;
         install.gameIDIOS = 1;
+        if (InstallUrl != null)
+        {
+            install.APIURL = InstallUrl;
+        }
     }
 
     /// <summary>After the window's "MoveOut" slide (MenuHandle.Close): hides its menus and itself.</summary>

@@ -1,6 +1,8 @@
 // The start: loads the start screen (or, with --scene Level, the game) and plays it from commands
-// typed one a line on standard input (see Host). --save DIR sets the save folder (default ./save).
+// typed one a line on standard input (see Host). --save DIR sets the save folder (default ./save),
+// --platform NAME the RuntimePlatform (e.g. Android), --install-url URL the install record's APIURL.
 using System;
+using UnityEngine;
 
 public static class Program
 {
@@ -18,9 +20,17 @@ public static class Program
             {
                 save = args[i + 1];
             }
+            else if (args[i] == "--platform" && Enum.TryParse(args[i + 1], out RuntimePlatform platform))
+            {
+                Application.platform = platform;
+            }
+            else if (args[i] == "--install-url")
+            {
+                LevelScene.InstallUrl = args[i + 1];
+            }
             else
             {
-                Console.Error.WriteLine("usage: Play [--scene Start|Level] [--save DIR]");
+                Console.Error.WriteLine("usage: Play [--scene Start|Level] [--save DIR] [--platform NAME] [--install-url URL]");
                 return 2;
             }
         }

@@ -84,7 +84,7 @@ namespace Combo
         /// <summary>
         /// Pays what the pack holds and empties it. The courier pack (FightManager.flyPack) keeps
         /// its coin, which FightManager sets once per stage and shows before each courier's
-        /// reward; each time it pays it is counted as a courier pack and logged.
+        /// reward; the courier button counts and logs each courier.
         /// </summary>
         protected void Pay()
         {
@@ -106,19 +106,7 @@ namespace Combo
                 GameManager.Instance.IncreaseGem(gem);
             }
 
-            if (IsCourierPack())
-            {
-                // Counted first, so the log line's count includes this pack.
-                _fightManager.IncreaseFlyPackCount();
-                // GamePlayLog sits on the FightManager's object (its Start reads the FightManager
-                // from there).
-                GamePlayLog log = _fightManager.GetComponent<GamePlayLog>();
-                if (log != null)
-                {
-                    log.LogFlyCoins();
-                }
-            }
-            else
+            if (!IsCourierPack())
             {
                 coin = new CoinsCurrrency(0);
                 part = 0;

@@ -50,7 +50,7 @@ namespace Combo
             // RegenHealth ignores a dead or dying hero and caps the heal at the missing health;
             // the member's saved health follows, as it does after a hit.
             _member._health.RegenHealth(_amount);
-            _member.critterStat._currentHealth = _member._health.currentHealth;
+            _member.UpdateCurrentHealth(_member._health.currentHealth);
             _amount = null;
             Destroy(gameObject);
         }
