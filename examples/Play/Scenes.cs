@@ -23,7 +23,7 @@ public static class Scenes
     {
         Engine.SetupButton("Player1_Jump");
         GameObject screen = Node("StartScreen", null);
-        Label("Title", screen.transform, "Robot Arena - key Player1_Jump to start");
+        Label("Title", screen.transform, "Tap and fight - key Player1_Jump to start");
         var start = screen.AddComponent<StartScreen>();
         start.Fader = Picture("Fader", screen.transform);
         start.Fader.color = Color.black;

@@ -4,14 +4,14 @@ namespace Combo
 {
     /// <summary>
     /// Sets up each boss wave for FightManager (its SetupBossEvent) and ends a boss fight the
-    /// player has lost. Model ids 5 and up are the Decepticon bosses
+    /// player has lost. Model ids 5 and up are the special bosses
     /// (SpineESpecialController.bossDecepticonModel): they cannot be left, and beating the player
     /// sends the stage back to wave 1.
     /// </summary>
     public class BossDialogManager : MonoBehaviour
     {
         /// <summary>
-        /// True while the current boss wave holds a Decepticon boss.
+        /// True while the current boss wave holds a special boss.
         /// </summary>
         [HideInInspector]
         public bool isBossDecepticon;
@@ -52,7 +52,7 @@ namespace Combo
         /// <summary>
         /// The boss has beaten the player (the "PlayerLose" animation event). A boss still in the
         /// fight leaves, as when its time runs out, and the Call Boss button comes back; a
-        /// Decepticon boss is removed and the stage starts again from wave 1.
+        /// special boss is removed and the stage starts again from wave 1.
         /// </summary>
         public void PlayerLose()
         {
