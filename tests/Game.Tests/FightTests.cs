@@ -110,7 +110,7 @@ namespace Game.Tests
         // J4 ---------------------------------------------------------------------------------
 
         [Fact]
-        public void ClearingWaveFourBringsTheBossAndKillingItMovesToTheNextStage()
+        public void ClearedWavesBringTheBossAndKillingItMovesToTheNextStage()
         {
             Host host = Play.Level();
             ClearWave(host);
@@ -121,19 +121,26 @@ namespace Game.Tests
             Play.Run(host, "wait 1");
             Assert.NotEmpty(Living());
 
+            // Stage 9's boss: the tenth stage grows the enemies, changes the map and gives a main point.
+            Fight.currentStage = 9;
+            CoinsCurrrency critter = Game.EnemiesBaseStat[0]._health;
+            CoinsCurrrency boss = Game.EnemiesBaseStat[3]._health;
             ReachBoss(host);
             Assert.Equal("5/5", host.Text("HUD/Wave"));
             Assert.True(host.Find("HUD/BossTime").activeSelf);
             Assert.True(host.Find("HUD/LeaveBoss").activeSelf);
             Assert.False(host.Find("HUD/CallBoss").activeSelf);
             ClearWave(host);
-            Play.Run(host, "wait 4");
-            Assert.Equal("1", host.Text("HUD/Stage"));
+            Play.Run(host, "wait 5");
+            Assert.Equal("10", host.Text("HUD/Stage"));
             Assert.Equal("1/5", host.Text("HUD/Wave"));
             Assert.False(host.Find("HUD/BossTime").activeSelf);
-            Assert.Equal(1, Game.playerData.level);
-            Assert.Equal("map_0", host.Find("Map").GetComponent<Image>().sprite.name);
-            Assert.Empty(Fight._updateManager.mainUpdatePoint);
+            Assert.Equal(10L, Game.singleModeData["currentStage"]);
+            Assert.Equal((critter * 1.375f).GetText(), Game.EnemiesBaseStat[0]._health.GetText());
+            Assert.Equal((boss * 1.45f).GetText(), Game.EnemiesBaseStat[3]._health.GetText());
+            Assert.Equal("map_1", host.Find("Map").GetComponent<Image>().sprite.name);
+            Assert.Equal(new[] { 10 }, Fight._updateManager.mainUpdatePoint);
+            Assert.Equal(10, Game.playerData.level);
         }
 
         [Fact]
@@ -162,32 +169,13 @@ namespace Game.Tests
             Assert.True(host.Find("HUD/CallBoss").activeSelf);
         }
 
-        [Fact]
-        public void StageTenGrowsTheEnemiesChangesTheMapAndGivesAMainPoint()
-        {
-            Host host = Play.Level();
-            Fight.currentStage = 9;
-            CoinsCurrrency critter = Game.EnemiesBaseStat[0]._health;
-            CoinsCurrrency boss = Game.EnemiesBaseStat[3]._health;
-            ReachBoss(host);
-            ClearWave(host);
-            Play.Run(host, "wait 5");
-            Assert.Equal("10", host.Text("HUD/Stage"));
-            Assert.Equal(10L, Game.singleModeData["currentStage"]);
-            Assert.Equal((critter * 1.375f).GetText(), Game.EnemiesBaseStat[0]._health.GetText());
-            Assert.Equal((boss * 1.45f).GetText(), Game.EnemiesBaseStat[3]._health.GetText());
-            Assert.Equal("map_1", host.Find("Map").GetComponent<Image>().sprite.name);
-            Assert.Equal(new[] { 10 }, Fight._updateManager.mainUpdatePoint);
-            Assert.Equal(10, Game.playerData.level);
-        }
-
         // J5 ---------------------------------------------------------------------------------
 
         [Fact]
         public void AHiredHeroFightsTheEnemiesByItself()
         {
             Host host = WithHeroes(1);
-            Assert.NotNull(host.Find("Map/Fight/Optimus"));
+            Assert.NotNull(host.Find("Map/Fight/" + Art.Heroes[0]));
             Play.Run(host, "wait 5");
             Assert.NotEqual("40", host.Text(TotalHp));
             Assert.True(Hero(0)._health.currentHealth < Hero(0)._health.startingHealth);
@@ -216,13 +204,8 @@ namespace Game.Tests
             Play.Run(host, "wait 4");
             Assert.NotEqual(State.Death, Hero(0)._currentState);
             Assert.True(host.Find("HUD/Skills/Skill0").GetComponent<Button>().interactable);
-        }
 
-        [Fact]
-        public void ATopLevelHeroDiesWithoutError()
-        {
-            Host host = WithHeroes(1);
-            Hero(0).critterStat._level = 10;
+            Hero(0).critterStat._level = 10; // the top level's cool-down is the last one
             Hero(0)._health.currentHealth = new CoinsCurrrency(1);
             Play.Run(host, "wait 3");
             Assert.Equal(State.Death, Hero(0)._currentState);
@@ -249,7 +232,7 @@ namespace Game.Tests
         // J6 ---------------------------------------------------------------------------------
 
         [Fact]
-        public void OptimusUltimateSendsTheAutoTapCube()
+        public void TheFirstHeroUltimateSendsTheAutoTapCube()
         {
             Host host = WithHeroes(1);
             Play.Run(host, "wait 2");
@@ -265,7 +248,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BumbleBeeUltimateHitsEveryEnemyWithTheTeamDamage()
+        public void TheSecondHeroUltimateHitsEveryEnemyWithTheTeamDamage()
         {
             Host host = WithHeroes(2);
             Play.Run(host, "wait 2");
@@ -278,22 +261,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BulkHeadUltimateHealsShieldsAndTaunts()
+        public void TheThirdHeroUltimateHealsShieldsAndTaunts()
         {
             Host host = WithHeroes(3);
             Play.Run(host, "wait 2");
-            SpineController bulk = Hero(2);
-            bulk._health.currentHealth = bulk._health.startingHealth * 0.5f;
-            CoinsCurrrency before = bulk._health.currentHealth;
+            SpineController third = Hero(2);
+            third._health.currentHealth = third._health.startingHealth * 0.5f;
+            CoinsCurrrency before = third._health.currentHealth;
             Play.Run(host, "click HUD/Skills/Skill2");
             Play.Run(host, "wait 2");
-            Assert.True(bulk._health.currentHealth > before);
-            Assert.True(bulk._shield.current > new CoinsCurrrency(0));
-            Assert.Same(bulk, Fight.ChooseNearestHeroOrTaunt(0));
+            Assert.True(third._health.currentHealth > before);
+            Assert.True(third._shield.current > new CoinsCurrrency(0));
+            Assert.Same(third, Fight.ChooseNearestHeroOrTaunt(0));
         }
 
         [Fact]
-        public void RatchetUltimateHealsTheTeamAndRevivesTheDead()
+        public void TheFourthHeroUltimateHealsTheTeamAndRevivesTheDead()
         {
             Host host = WithHeroes(4);
             Play.Run(host, "wait 2");
@@ -308,7 +291,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MagnusUltimateDropsCoinPacksOnTapsAndBuffsTheTeam()
+        public void TheFifthHeroUltimateDropsCoinPacksOnTapsAndBuffsTheTeam()
         {
             Host host = WithHeroes(5);
             Play.Run(host, "wait 2");

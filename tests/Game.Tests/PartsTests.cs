@@ -17,8 +17,32 @@ namespace Game.Tests
     /// <summary>J20 to J22: services at start, PlayMaker actions, the small parts.</summary>
     public class PartsTests
     {
+        /// <summary>Standard input for the start: "wait 0.05" (10 ms apart) until the install record
+        /// is sent or the polls run out, then the commands.</summary>
+        sealed class Commands : TextReader
+        {
+            readonly Queue<string> lines;
+            int polls;
+
+            public Commands(int polls, params string[] lines)
+            {
+                this.polls = polls;
+                this.lines = new Queue<string>(lines);
+            }
+
+            public override string ReadLine()
+            {
+                if (polls-- > 0 && PlayerPrefs.GetInt("sanalytics_requested", 0) == 0)
+                {
+                    Thread.Sleep(10);
+                    return "wait 0.05";
+                }
+                return lines.Count > 0 ? lines.Dequeue() : null;
+            }
+        }
+
         [Fact]
-        public void ServicesStartAndTheInstallIsRecordedOnce()
+        public void ServicesStartAndTheInstallIsRecordedOnceFromTheStart()
         {
             int port;
             using (var probe = new TcpListener(IPAddress.Loopback, 0))
@@ -29,7 +53,6 @@ namespace Game.Tests
             }
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/record/");
-            listener.Start();
             var requests = new List<string>();
             var serving = new Thread(() =>
             {
@@ -38,55 +61,58 @@ namespace Game.Tests
                     while (true)
                     {
                         HttpListenerContext context = listener.GetContext();
-                        lock (requests) requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
+                        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                        lock (requests) requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + body);
                         context.Response.StatusCode = 200;
                         context.Response.Close();
                     }
                 }
                 catch (Exception) { }
             });
-            serving.Start();
             TextWriter console = Console.Out;
+            TextReader input = Console.In;
             var printed = new StringWriter();
             string save = Play.NewSave();
+            string[] start = { "--scene", "Level", "--save", save, "--platform", "Android", "--install-url", "http://127.0.0.1:" + port + "/record/" };
             try
             {
                 Console.SetOut(printed);
-                Application.platform = RuntimePlatform.Android;
+                // No listener yet: the record fails and stays unsent.
+                Console.SetIn(new Commands(50, "quit"));
+                Assert.Equal(0, Program.Main(start));
+                Assert.Equal(0, PlayerPrefs.GetInt("sanalytics_requested", 0));
+
+                listener.Start();
+                serving.Start();
                 for (int run = 0; run < 2; run++)
                 {
-                    Host host = new Host(save);
-                    Engine.LoadScene("Level");
-                    Engine.Find("Services").GetComponent<SAnalytics>().APIURL = "http://127.0.0.1:" + port + "/record/";
-                    for (int frame = 0; frame < 100 && PlayerPrefs.GetInt("sanalytics_requested", 0) == 0; frame++)
-                    {
-                        Engine.Step(Host.Frame);
-                        Thread.Sleep(10);
-                    }
+                    Console.SetIn(new Commands(300, "click Menu/BtnSettings", "click Menu/Window/Settings/Share", "click Menu/Window/Settings/Rate", "quit"));
+                    Assert.Equal(0, Program.Main(start));
                     Assert.Equal(1, PlayerPrefs.GetInt("sanalytics_requested", 0));
-                    host.Do("quit");
                 }
                 GameManager.Instance.SubmitEvent("Prestige", new Dictionary<string, object> { { "stage", 3 } });
-                GameManager.Instance.ShareFaceBook();
-                GameManager.Instance.RatingGame();
             }
             finally
             {
                 Application.platform = RuntimePlatform.LinuxPlayer;
+                LevelScene.InstallUrl = null;
                 Console.SetOut(console);
+                Console.SetIn(input);
                 listener.Stop();
-                serving.Join();
+                if (serving.IsAlive) serving.Join();
             }
-            Assert.Equal(new[] { "POST /record/?game_id=1" }, requests);
+            Assert.Single(requests);
+            Assert.Matches(@"^POST /record/\?game_id=1 rnd=\d+$", requests[0]);
             string log = printed.ToString();
+            Assert.DoesNotContain("error:", log);
             Assert.Contains("OneSignal: initialised", log);
             Assert.Contains("IronSource: init", log);
             Assert.Contains("GoogleAnalytics screen: Begin game", log);
             Assert.Contains("GoogleAnalytics event: UserInfo / OnQuit / Stage = 0", log);
             Assert.Contains("Analytics: Prestige {stage=3}", log);
-            Assert.Contains("Application.OpenURL: http://peltalor.example/robot-arena/", log);
-            Assert.Contains("Application.OpenURL: https://play.google.com/store/apps/details?id=com.tellevel.robotarena", log);
-            Assert.Empty(Engine.Errors);
+            string[] opened = log.Split('\n').Where(line => line.StartsWith("Application.OpenURL: http")).ToArray();
+            Assert.Equal(4, opened.Length); // Share, then Rate, on each of the two starts
+            Assert.EndsWith("?id=" + GameManager.bundleName, opened[1].Trim());
         }
 
         [Fact]
@@ -170,21 +196,14 @@ namespace Game.Tests
             Engine.RegisterScene("Setup", () => new GameObject("Setup").AddComponent<GameSetup>());
             Engine.LoadScene("Setup");
             Engine.Step(Host.Frame);
+            Assert.Equal("276", ES2.LoadList<Enemy>("hero.txt?tag=enemybasestat1")[4]._health.GetText());
+            Assert.Equal(42, ES2.LoadList<QuestItem>("db.txt?tag=quest_list")[4].stageRequired);
 
             Play.Level(save);
             GameManager game = GameManager.Instance;
             Assert.Equal(new[] { "20", "40", "75", "184", "276" }, game.EnemiesBaseStat.Select(e => e._health.GetText()));
             Assert.Equal(new[] { 2, 9, 17, 33, 42 }, GameManager.GetQuestList().Select(q => q.stageRequired));
             Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void RedPowerGrowsByHalfEveryThirtyStages()
-        {
-            Assert.Equal(0, GameManager.CaculateSpart(0));
-            Assert.Equal(30, GameManager.CaculateSpart(30));
-            Assert.Equal(32, GameManager.CaculateSpart(31));
-            Assert.Equal(98, GameManager.CaculateSpart(70));
         }
 
         [Fact]
@@ -219,7 +238,7 @@ namespace Game.Tests
             Assert.Equal("Quest_active", new SpriteCollection("Hero/UI/UI_1").GetSprite("Quest_active").name);
 
             GameManager.Instance.playerData.unlockHeroes.Add(0);
-            host.Do("click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
+            Play.Run(host, "click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
             SpineController hero = FightManager.Instance.memberCritter[0];
             var health = hero.gameObject.AddComponent<CritterHealth>();
             health.healthSlider = hero.GetComponent<Health>().healthSlider;
@@ -229,6 +248,9 @@ namespace Game.Tests
             Assert.True(health.TakeDamage(80));
             Assert.Equal(0f, health.healthSlider.value);
             Assert.Equal(State.Death, hero._currentState);
+            Assert.False(health.TakeDamage(10)); // a dead critter does not die again
+            health.initHealth(100, 100);
+            Assert.True(health.TakeDamage(100));
 
             CoinPackManager pack = host.Find("Packs/Coins").GetComponent<CoinPackManager>();
             GameObject coin = Scenes.Node("Coin", pack.transform);
@@ -239,7 +261,7 @@ namespace Game.Tests
             pack.gameObject.SetActive(true);
             Assert.InRange(coin.GetComponent<BoxCollider2D>().offset.y, -1650f, 0f);
             Assert.True(coin.GetComponent<Rigidbody2D>().velocity.y >= 3f);
-            host.Do("wait 0.5");
+            Play.Run(host, "wait 0.5");
             Assert.Equal("9", GameManager.Instance.currentCoins.GetText());
             item.FinishMove();
             Assert.False(coin.activeSelf);

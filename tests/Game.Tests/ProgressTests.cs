@@ -58,46 +58,28 @@ namespace Game.Tests
         // J7 ---------------------------------------------------------------------------------
 
         [Fact]
-        public void UpgradesTakeTheirCostAndRaiseTheStats()
-        {
-            Host host = Play.Level();
-            Game.IncreaseCoin(new CoinsCurrrency(1000));
-            Play.Run(host, "click " + Hire);
-            Assert.Equal("Optimus", Game.currentMember.Single()._name);
-            Assert.Equal("20", host.Text(HeroLevel + "/Cost"));
-
-            Play.Run(host, "click " + HeroLevel);
-            Assert.Equal("980", Coins);
-            Assert.Equal("16", Game.currentMember[0]._attack.GetText());
-            Assert.Equal("1", host.Text("Upgrades/Heroes/Hero0/SecondLevel/CurrentSecondLevel"));
-            Assert.Equal("40", host.Text(HeroLevel + "/Cost"));
-
-            Play.Run(host, "click " + Ring);
-            Assert.Equal("966", Coins);
-            Assert.Equal("2", host.Text("Upgrades/Ring/Att"));
-            Assert.Equal("2", Game.touchWeapon.damage.GetText());
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void HeroStepsAndPromotionsFollowTheirRates()
+        public void UpgradesTakeTheirCostAndRaiseTheStatsByTheirSteps()
         {
             Host host = Play.Level();
             Game.IncreaseCoin(new CoinsCurrrency(100000));
             Play.Run(host, "click " + Hire);
             Play.Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade/Lock/Hire");
-            Member optimus = Game.currentMember[0], bee = Game.currentMember[1];
-            Assert.Equal("384", bee._attack.GetText()); // 16 x the slot rate 24
+            Member first = Game.currentMember[0], second = Game.currentMember[1];
+            Assert.Equal("384", second._attack.GetText()); // 16 x the slot rate 24
 
-            // Optimus below level 2: each step costs twice the last (10 -> 20, 40...), the
-            // promotion 4.5x and multiplies the stats by 5.
-            for (int i = 0; i < 5; i++) Play.Run(host, "click " + HeroLevel);
+            // Slot 0 below level 2: a step (x1.3) costs twice the last (20, 40...); the sixth, the
+            // promotion, costs 4.5x and multiplies the stats by 5.
+            Play.Run(host, "click " + HeroLevel);
+            Assert.Equal("99980", Coins);
+            Assert.Equal("16", first._attack.GetText());
+            Assert.Equal("1", host.Text("Upgrades/Heroes/Hero0/SecondLevel/CurrentSecondLevel"));
+            for (int i = 0; i < 4; i++) Play.Run(host, "click " + HeroLevel);
             Assert.Equal(100000 - 620, int.Parse(Coins));
-            Assert.Equal("49", optimus._attack.GetText());
+            Assert.Equal("49", first._attack.GetText());
             Assert.Equal("1.44K", host.Text(HeroLevel + "/Cost"));
             Play.Run(host, "click " + HeroLevel);
-            Assert.Equal(2f, optimus._level);
-            Assert.Equal("245", optimus._attack.GetText());
+            Assert.Equal(2f, first._level);
+            Assert.Equal("245", first._attack.GetText());
             Assert.Equal("2", host.Text("Upgrades/Heroes/Hero0/Level"));
 
             // Another slot: 1.5x the base 1150 a step, stats x1.3.
@@ -105,22 +87,19 @@ namespace Game.Tests
             string before = Coins;
             Play.Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade");
             Assert.Equal(int.Parse(before) - 1725, int.Parse(Coins));
-            Assert.Equal("499", bee._attack.GetText());
-            Assert.Empty(Engine.Errors);
-        }
+            Assert.Equal("499", second._attack.GetText());
 
-        [Fact]
-        public void RingStepsThenLevelsUpOnTheEleventh()
-        {
-            Host host = Play.Level();
-            Game.IncreaseCoin(new CoinsCurrrency(100000));
-            Play.Run(host, "wait 0.1");
-            for (int i = 0; i < 10; i++) Play.Run(host, "click " + Ring);
+            // The ring: x1.25 a step below level 2 (whole coins), then the eleventh click levels it up, x7.12.
+            before = Coins;
+            Play.Run(host, "click " + Ring);
+            Assert.Equal(int.Parse(before) - 14, int.Parse(Coins));
+            Assert.Equal("2", host.Text("Upgrades/Ring/Att"));
+            Assert.Equal("2", Game.touchWeapon.damage.GetText());
+            for (int i = 0; i < 9; i++) Play.Run(host, "click " + Ring);
             Assert.Equal("10", host.Text("Upgrades/Ring/SecondLevel/Current"));
-            Assert.Equal("24", Game.touchWeaponData.dmg.GetText()); // x1.25 a step below level 2, whole coins
+            Assert.Equal("24", Game.touchWeaponData.dmg.GetText());
             CoinsCurrrency last = Game.touchWeaponData.lastUpdateCost;
             Assert.Equal((last * 10f).GetFormatted(), host.Text(Ring + "/Cost"));
-
             Play.Run(host, "click " + Ring);
             Assert.Equal(2, Game.touchWeaponData.level);
             Assert.Equal("0", host.Text("Upgrades/Ring/SecondLevel/Current"));
@@ -204,13 +183,18 @@ namespace Game.Tests
             Game.currentCoins = new CoinsCurrrency(1440);
             Play.Run(host, "wait 0.1");
             Assert.False(Badge(host)); // the check is strictly more than the cost
+
+            Assert.False(host.Find("Menu/BtnGlobal/Badge").activeSelf);
+            Game.IncreasePart(1); // red power to spend on a global upgrade
+            Play.Run(host, "wait 0.1");
+            Assert.True(host.Find("Menu/BtnGlobal/Badge").activeSelf);
             Assert.Empty(Engine.Errors);
         }
 
         // J8 ---------------------------------------------------------------------------------
 
         [Fact]
-        public void ReachingStageTwoUnlocksOptimusForHire()
+        public void EachQuestFromStageTwoTo42UnlocksItsHeroThenNoneIsLeft()
         {
             string save = Play.NewSave();
             Host host = Restart(Play.Level(save), save, game =>
@@ -218,26 +202,19 @@ namespace Game.Tests
                 game.singleModeData["currentStage"] = 1;
                 game.singleModeData["currentWave"] = 4;
             });
-            QuestManager quests = Fight._questManager;
-            Assert.Equal(2, quests.currentQuest.stageRequired);
+            Assert.Equal(2, Fight._questManager.currentQuest.stageRequired);
             Assert.Empty(Game.playerData.unlockHeroes);
 
             PlayTo(host, 2);
             Assert.Equal(new[] { 0 }, Game.playerData.unlockHeroes);
             Assert.Equal(new[] { 2 }, Game.playerData.rewardedQuest);
-            Assert.Equal(9, quests.currentQuest.stageRequired);
-            Assert.Empty(Engine.Errors);
-        }
+            Assert.Equal(9, Fight._questManager.currentQuest.stageRequired);
 
-        [Fact]
-        public void EveryQuestUpToStage42UnlocksItsHeroThenNoneIsLeft()
-        {
-            string save = Play.NewSave();
-            Restart(Play.Level(save), save, game => game.singleModeData["currentStage"] = 41);
+            host = Restart(host, save, game => game.singleModeData["currentStage"] = 41);
             Assert.Equal(new[] { 0, 1, 2, 3 }, Game.playerData.unlockHeroes);
             Assert.Equal(42, Fight._questManager.currentQuest.stageRequired);
 
-            Restart(Play.Level(save), save, game => game.singleModeData["currentStage"] = 42);
+            Restart(host, save, game => game.singleModeData["currentStage"] = 42);
             Assert.Equal(new[] { 0, 1, 2, 3, 4 }, Game.playerData.unlockHeroes);
             Assert.Equal(new[] { 2, 9, 17, 33, 42 }, Game.playerData.rewardedQuest);
             Assert.Null(Fight._questManager.currentQuest);
@@ -267,75 +244,63 @@ namespace Game.Tests
         // J9 ---------------------------------------------------------------------------------
 
         [Fact]
-        public void TheCourierComesEachMinuteAndItsPackIsPaidCountedAndLogged()
-        {
-            string save = Play.NewSave();
-            Host host = Restart(Play.Level(save), save, game => game.playerData.level = 1);
-            Play.Run(host, "wait 59");
-            Assert.False(host.Find("Courier").activeSelf);
-            Play.Run(host, "wait 1.1");
-            Assert.True(host.Find("Courier").activeSelf);
-
-            string coins = Coins;
-            Play.Run(host, "click Courier");
-            Assert.False(host.Find("Courier").activeSelf);
-            Assert.Equal("COURIER's REWARD", host.Text("Boxes/AdsReward/Title"));
-            Assert.Equal("+8", host.Text("Boxes/AdsReward/Amount")); // stage 0: 4 coins x 2
-            Play.Run(host, "click Boxes/AdsReward/Ok");
-            Assert.Equal(int.Parse(coins) + 8, int.Parse(Coins));
-            Assert.Equal(1, Game.flyPackCount);
-            Assert.Equal(1, Fight._dailyQuestManager.dailyFlypackCount);
-
-            Play.Run(host, "click Menu/BtnLog");
-            Assert.Contains("Menu/Window/Log/Line(Clone): FlyCount: 1 | amount: 8", host.Look());
-            Assert.Empty(Engine.Errors);
-        }
-
-        [Fact]
-        public void PastTheSixthPackEveryThirdOffersThreeTimesForAnAd()
+        public void EachCourierIsCountedAndLoggedAndEveryThirdPastTheSixthOffersThreeTimesForAnAd()
         {
             string save = Play.NewSave();
             Host host = Restart(Play.Level(save), save, game =>
             {
                 game.playerData.level = 1;
-                game.flyPackCount = 8;
+                game.flyPackCount = 9;
             });
-            Play.Run(host, "wait 60.1");
-            Play.Run(host, "click Courier");
-            Assert.False(host.Find("Boxes/AdsAsk").activeSelf); // 8: plain reward
-            Play.Run(host, "click Boxes/AdsReward/Ok");
-            Assert.Equal(9, Game.flyPackCount);
-
-            Play.Run(host, "wait 60");
+            Fight._dailyQuestManager.dailyFlypackCount = 9;
+            Play.Run(host, "wait 59");
+            Assert.False(host.Find("Courier").activeSelf);
+            Play.Run(host, "wait 1.1");
             string coins = Coins;
             Play.Run(host, "click Courier");
+            Assert.False(host.Find("Courier").activeSelf);
+            Assert.Equal(10, Game.flyPackCount);
+            Assert.Equal(10, Fight._dailyQuestManager.dailyFlypackCount);
+            Assert.Equal("DAILY QUEST", host.Text("Boxes/GemReward/Title")); // the day's tenth
+            Assert.Equal(10, GameManager.GetCurrentGem());
             Assert.Equal("X3 COURIER's REWARD", host.Text("Boxes/AdsAsk/Title"));
-            Assert.Equal("+24", host.Text("Boxes/AdsAsk/Amount"));
+            Assert.Equal("+24", host.Text("Boxes/AdsAsk/Amount")); // stage 0: 4 coins x 2, x3
             Play.Run(host, "click Boxes/AdsAsk/Ok"); // the stand-in ad is watched
             Assert.Equal("Thank you for support us", host.Text("Boxes/AdsReward/Text"));
             Play.Run(host, "click Boxes/AdsReward/Ok");
             Assert.Equal(int.Parse(coins) + 24, int.Parse(Coins));
-            Assert.Empty(Engine.Errors);
-        }
+            Play.Run(host, "click Menu/BtnLog");
+            Assert.Equal(new[] { "Menu/Window/Log/Line(Clone): FlyCount: 1 | amount: 8" },
+                host.Look().Split('\n').Where(line => line.Contains("FlyCount")));
 
-        [Fact]
-        public void TheTenthCourierOfTheDayPaysTheDailyGems()
-        {
-            string save = Play.NewSave();
-            Host host = Restart(Play.Level(save), save, game => game.playerData.level = 1);
-            Fight._dailyQuestManager.dailyFlypackCount = 9;
-            Play.Run(host, "wait 60.1");
+            Play.Run(host, "wait 60"); // the tenth: a plain reward
+            coins = Coins;
+            Play.Run(host, "click Courier");
+            Assert.Equal("COURIER's REWARD", host.Text("Boxes/AdsReward/Title"));
+            Assert.Equal("+8", host.Text("Boxes/AdsReward/Amount"));
+            Play.Run(host, "click Boxes/AdsReward/Ok");
+            Assert.Equal(int.Parse(coins) + 8, int.Parse(Coins));
+            Assert.Equal(11, Game.flyPackCount);
+
+            Play.Run(host, "wait 60");
             Play.Run(host, "click Courier");
             Play.Run(host, "click Boxes/AdsReward/Ok");
+            Play.Run(host, "wait 60"); // the twelfth offers the ad again; cancelled, it is counted too
+            coins = Coins;
+            Play.Run(host, "click Courier");
+            Play.Run(host, "click Boxes/AdsAsk/Cancel");
+            Assert.False(host.Find("Boxes/AdsAsk").activeSelf);
+            Assert.Equal(coins, Coins);
+            Assert.Equal(13, Game.flyPackCount);
+            Assert.Equal(13, Fight._dailyQuestManager.dailyFlypackCount);
             Assert.Equal(10, GameManager.GetCurrentGem());
-            Assert.Equal("DAILY QUEST", host.Text("Boxes/GemReward/Title"));
             Assert.Empty(Engine.Errors);
         }
 
         // J10 --------------------------------------------------------------------------------
 
         [Fact]
-        public void AnHourAwayPaysAnEighthOfThirtyCourierPacks()
+        public void OfflinePayIsPartOfThirtyCourierPacksCappedAtEightHoursAndNoneForAQuarterHour()
         {
             Host host = Away(3600);
             Assert.True(host.Find("Boxes/Offline").activeSelf);
@@ -347,13 +312,8 @@ namespace Game.Tests
             Play.Run(host, "click Boxes/Offline/Ok");
             Assert.Equal(pay, int.Parse(Coins));
             Assert.Equal(0, Game.singleModeData["formTime"]);
-            Assert.Empty(Engine.Errors);
-        }
 
-        [Fact]
-        public void OfflinePayIsCappedAtEightHoursAndNothingForAQuarterHour()
-        {
-            Host host = Away(3 * 86400);
+            Away(3 * 86400);
             Assert.Equal("240", Fight.offlinePack.coin.GetText());
 
             host = Away(890);

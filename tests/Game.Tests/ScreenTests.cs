@@ -29,18 +29,18 @@ namespace Game.Tests
             Assert.Empty(game.playerData.unlockHeroes);
             Assert.Equal("1", game.touchWeaponData.dmg.GetText());
 
-            for (int i = 0; i < 45; i++) host.Do("tap");
-            host.Do("wait 3");
+            for (int i = 0; i < 45; i++) Play.Run(host, "tap");
+            Play.Run(host, "wait 3");
             Assert.Equal(2, FightManager.Instance.currentWave);
             game.IncreaseCoin(new CoinsCurrrency(5000));
             game.currentPart = 7;
             game.currentMerchantTicket = 3;
             game.playerData.unlockHeroes.Add(0);
-            host.Do("click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
+            Play.Run(host, "click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
             string coins = game.currentCoins.GetText();
-            host.Do("click GUI/Save");
+            Play.Run(host, "click GUI/Save");
             Assert.Equal("Saved", host.Text("Boxes/Saved/Text"));
-            host.Do("quit");
+            Play.Run(host, "quit");
             foreach (string file in new[] { "hero.txt", "db.txt", "log.txt" })
             {
                 Assert.True(File.Exists(Path.Combine(save, file)), file);
@@ -62,22 +62,22 @@ namespace Game.Tests
         public void MenusOpenOneAtATimeAndEscapeWalksBackThenAsksToQuit()
         {
             Host host = Play.Level();
-            host.Do("click Menu/BtnQuest");
-            host.Do("click Menu/BtnGlobal");
+            Play.Run(host, "click Menu/BtnQuest");
+            Play.Run(host, "click Menu/BtnGlobal");
             Assert.False(Shown(host, "Menu/Window/Quest"));
             Assert.True(Shown(host, "Menu/Window/Global"));
             Assert.Equal("Global_active", host.Find("Menu/BtnGlobal").GetComponent<Image>().sprite.name);
             Assert.Equal("Quest", host.Find("Menu/BtnQuest").GetComponent<Image>().sprite.name);
-            host.Do("key Escape");
+            Play.Run(host, "key Escape");
             Assert.True(Shown(host, "Menu/Window/Quest"));
             Assert.False(Shown(host, "Menu/Window/Global"));
-            host.Do("key Escape");
-            host.Do("wait 0.5");
+            Play.Run(host, "key Escape");
+            Play.Run(host, "wait 0.5");
             Assert.False(Shown(host, "Menu/Window"));
             Assert.False(Shown(host, "Boxes/Quit"));
-            host.Do("key Escape");
+            Play.Run(host, "key Escape");
             Assert.True(Shown(host, "Boxes/Quit"));
-            host.Do("click Boxes/Quit/Ok");
+            Play.Run(host, "click Boxes/Quit/Ok");
             Assert.True(host.Quitted);
         }
 
@@ -85,30 +85,30 @@ namespace Game.Tests
         public void HomeBoxesNotificationsAndAutoClicksShowAndHide()
         {
             Host host = Play.Level();
-            host.Do("click HomeUI/Open");
+            Play.Run(host, "click HomeUI/Open");
             Assert.True(Shown(host, "HomeUI/LoadingHome"));
-            host.Do("wait 1.6");
+            Play.Run(host, "wait 1.6");
             Assert.True(Shown(host, "HomeUI/Home"));
-            host.Do("wait 0.5");
+            Play.Run(host, "wait 0.5");
             Assert.False(Shown(host, "HomeUI/LoadingHome"));
             Assert.True(Shown(host, "HomeUI/Home/Top"));
-            host.Do("click HomeUI/Home/Resume");
-            host.Do("wait 2.1");
+            Play.Run(host, "click HomeUI/Home/Resume");
+            Play.Run(host, "wait 2.1");
             Assert.False(Shown(host, "HomeUI/Home"));
 
             MessageBoxManager.Instance.AskMess("Ask", "Really?");
             Assert.Equal("Really?", host.Text("Boxes/Ask/Text"));
-            host.Do("wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.Contains("is not interactable", host.Do("click Boxes/Ask/Cancel"));
-            host.Do("wait 2");
-            host.Do("click Boxes/Ask/Cancel");
+            Play.Run(host, "wait 2");
+            Play.Run(host, "click Boxes/Ask/Cancel");
             Assert.False(Shown(host, "Boxes/Ask"));
             MessageBoxManager.Instance.RewardSpart("Parts", "You got", "50");
             Assert.Equal("+50", host.Text("Boxes/Spart/Amount"));
             MessageBoxManager.Instance.SendMessByName("Gem", "Gems", "Shiny");
             Assert.Equal("Gems", host.Text("Boxes/Gem/Title"));
             host.Find("Boxes/Gem").GetComponent<MessageBox>().CloseMessage();
-            host.Do("wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.Null(host.Find("Boxes/Gem"));
 
             Assert.False(Shown(host, "Notify"));
@@ -123,9 +123,9 @@ namespace Game.Tests
             clicker.buttonAutoClick = host.Find("Boxes/Ask/Ok").GetComponent<Button>();
             clicker.time = 1;
             auto.SetActive(true);
-            host.Do("wait 0.9");
+            Play.Run(host, "wait 0.9");
             Assert.True(Shown(host, "Boxes/Ask"));
-            host.Do("wait 0.2");
+            Play.Run(host, "wait 0.2");
             Assert.False(Shown(host, "Boxes/Ask"));
             Assert.Empty(Engine.Errors);
         }
@@ -143,29 +143,32 @@ namespace Game.Tests
             Host host = Play.Level(save);
             const string fire = "AirStrike/Panel/Fire";
             GameManager.Instance.singleModeData["airStrikeProjectileNumber"] = 2;
-            host.Do("click AirStrike/Button");
-            host.Do("click " + fire);
+            Play.Run(host, "click AirStrike/Button");
+            Play.Run(host, "click " + fire);
             Assert.False(host.Find(fire).GetComponent<Button>().interactable);
-            host.Do("wait 3");
+            Play.Run(host, "wait 3");
             Assert.Equal(11, SecondsLeft(host, fire + "/number"));
-            host.Do("quit");
+            Play.Run(host, "quit");
 
             host = Play.Level(save);
             Assert.False(host.Find(fire).GetComponent<Button>().interactable);
             Assert.Equal(10, SecondsLeft(host, fire + "/number"));
-            host.Do("wait 13");
+            Play.Run(host, "wait 13");
             Assert.True(host.Find(fire).GetComponent<Button>().interactable);
             Assert.False(Shown(host, fire));
 
+            // With isOfflineCd, the time away comes off once. The frames are not the wall clock, so
+            // the stamp is moved back as the clock would move: 5 s played, then 6 s away.
             var button = host.Find(fire).GetComponent<CoolDownButton>();
             button.isOfflineCd = true;
-            host.Do("click AirStrike/Button");
-            host.Do("click " + fire);
-            host.Do("wait 5");
+            Play.Run(host, "click AirStrike/Button");
+            Play.Run(host, "click " + fire);
+            GameManager.Instance.singleModeData["start_btnAirStrike"] -= 5;
+            Play.Run(host, "wait 5");
             button.gameObject.SetActive(false);
-            GameManager.Instance.singleModeData["start_btnAirStrike"] -= 6; // six seconds away
+            GameManager.Instance.singleModeData["start_btnAirStrike"] -= 6;
             button.gameObject.SetActive(true);
-            Assert.InRange(SecondsLeft(host, fire + "/number"), 2, 3);
+            Assert.InRange(SecondsLeft(host, fire + "/number"), 2, 3); // 15 s, less 5 played and 6 away
             Assert.Empty(Engine.Errors);
         }
 
@@ -188,14 +191,14 @@ namespace Game.Tests
                 cut.clickTarget = new[] { next };
                 cut.iconNext = new GameObject("Icon");
                 cut.textHolder = new GameObject("Text").AddComponent<Text>();
-                cut.Dialogue = new[] { "Autobots, roll out", "Go" };
+                cut.Dialogue = new[] { "Press the red button", "Go" };
             });
             Engine.LoadScene("Cutscene");
             Engine.Run(0.6f);
-            Assert.StartsWith("Au", cut.textHolder.text);
-            Assert.NotEqual("Autobots, roll out", cut.textHolder.text);
+            Assert.StartsWith("Pr", cut.textHolder.text);
+            Assert.NotEqual("Press the red button", cut.textHolder.text);
             Engine.Run(1.5f);
-            Assert.Equal("Autobots, roll out", cut.textHolder.text);
+            Assert.Equal("Press the red button", cut.textHolder.text);
             Assert.True(cut.iconNext.activeSelf);
             Button next = Engine.Find("Next").GetComponent<Button>();
             next.onClick.Invoke();
@@ -223,17 +226,17 @@ namespace Game.Tests
             dialog.nextActivePanel = new GameObject[0];
             dialog.Dialogue = new[] { "Tap the  enemies", "Good" };
             go.SetActive(true);
-            host.Do("wait 0.6");
+            Play.Run(host, "wait 0.6");
             Assert.Equal(0f, host.Find("Courier").GetComponent<Animator>().speed);
             Assert.Equal("Tap ", dialog.textHolder.text);
-            host.Do("wait 0.5");
+            Play.Run(host, "wait 0.5");
             Assert.Equal("Tap the  enemies", dialog.textHolder.text);
-            host.Do("click Tutorial/DialogWelcome/Next");
-            host.Do("click Tutorial/DialogWelcome/Next");
+            Play.Run(host, "click Tutorial/DialogWelcome/Next");
+            Play.Run(host, "click Tutorial/DialogWelcome/Next");
             Assert.False(go.activeSelf);
             Assert.Equal(1f, host.Find("Courier").GetComponent<Animator>().speed);
             Assert.Contains("DialogWelcome", host.Find("Tutorial").GetComponent<TutorialManager>().tutorial_done_list);
-            host.Do("quit");
+            Play.Run(host, "quit");
 
             host = Play.Level(save);
             Assert.Contains("DialogWelcome", host.Find("Tutorial").GetComponent<TutorialManager>().tutorial_done_list);
@@ -241,24 +244,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MegatronMovieLeavesTheBossWhenEveryHeroIsDeadAndStopsRevives()
+        public void TheBossMovieLeavesTheBossWhenEveryHeroIsDeadAndStopsRevives()
         {
             Host host = Play.Level();
             GameManager.Instance.playerData.unlockHeroes.Add(0);
-            host.Do("click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
-            host.Do("wait 1");
+            Play.Run(host, "click Upgrades/Heroes/Hero0/LevelUgrade/Lock/Hire");
+            Play.Run(host, "wait 1");
             FightManager fight = FightManager.Instance;
             fight.CallBoss();
-            host.Do("wait 2");
+            Play.Run(host, "wait 2");
             Assert.True(Shown(host, "HUD/LeaveBoss"));
             var movie = Scenes.Node("Movie", null, false).AddComponent<MegatronMovieHandler>();
             movie._tutorManager = host.Find("Tutorial").GetComponent<TutorialManager>();
             movie.gameObject.SetActive(true);
             fight.memberCritter[0].Death();
-            host.Do("wait 0.1");
+            Play.Run(host, "wait 0.1");
             Assert.False(Shown(host, "HUD/LeaveBoss"));
             Assert.True(Shown(host, "HUD/CallBoss"));
-            host.Do("wait 8");
+            Play.Run(host, "wait 8");
             Assert.Equal(State.Death, fight.memberCritter[0]._currentState);
             Assert.Empty(Engine.Errors);
         }
@@ -269,13 +272,13 @@ namespace Game.Tests
             Host host = new Host(Play.NewSave());
             host.Start();
             Image fader = host.Find("StartScreen/Fader").GetComponent<Image>();
-            host.Do("wait 1.1");
+            Play.Run(host, "wait 1.1");
             Assert.Equal(0f, fader.color.a, 2);
-            host.Do("key Player1_Jump");
-            host.Do("wait 0.5");
+            Play.Run(host, "key Player1_Jump");
+            Play.Run(host, "wait 0.5");
             Assert.InRange(fader.color.a, 0.3f, 0.7f);
             Assert.Null(host.Find("GameManager"));
-            host.Do("wait 0.6");
+            Play.Run(host, "wait 0.6");
             Assert.Null(host.Find("StartScreen"));
             Assert.NotNull(host.Find("GameManager"));
             Assert.Equal("0", host.Text("HUD/Stage"));
@@ -292,15 +295,15 @@ namespace Game.Tests
             fight.InitStage();
             fight.SpawnPack();
             fight.flyPack.coin = new CoinsCurrrency(40);
-            host.Do("click Courier");
-            host.Do("click Boxes/AdsReward/Ok");
-            host.Do("wait 0.1");
+            Play.Run(host, "click Courier");
+            Play.Run(host, "click Boxes/AdsReward/Ok");
+            Play.Run(host, "wait 0.1");
             string[] lines = host.Find("Menu/Window/Log").GetComponentsInChildren<Text>(true).Where(t => t.name.StartsWith("Line")).Select(t => t.text).ToArray();
             Assert.StartsWith("*** Start Session At: ", lines[0]);
             Assert.StartsWith("=LogOnStageInit: Stage: 0 ", lines[1]);
             Assert.StartsWith("=StageInit: Stage: 1 ", lines[2]);
             Assert.Equal("FlyCount: 1 | amount: 40", lines[3]);
-            host.Do("quit");
+            Play.Run(host, "quit");
 
             host = Play.Level(save);
             lines = host.Find("Menu/Window/Log").GetComponentsInChildren<Text>(true).Where(t => t.name.StartsWith("Line")).Select(t => t.text).ToArray();
