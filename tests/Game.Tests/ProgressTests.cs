@@ -401,6 +401,7 @@ namespace Game.Tests
             Assert.Equal("12", Game.currentMember[0]._attack.GetText());
             Assert.Equal(70, Game.playerData.level);
             Assert.Equal("+98", host.Text("Boxes/Prestige/Amount")); // CaculateSpart(70)
+            Assert.Null(host.Find("Boxes/Prestige/Cancel")); // OK only: the reward unfreezes the fight
             Assert.Equal(0f, Fight.memberCritter[0].model.skeletonAnimation.timeScale);
 
             Play.Run(host, "click Boxes/Prestige/Ok");
