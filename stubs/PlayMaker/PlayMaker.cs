@@ -18,7 +18,6 @@ namespace HutongGames.PlayMaker
         }
 
         public string Name { get; }
-        public override string ToString() => Name;
     }
 
     public abstract class NamedVariable
@@ -32,7 +31,6 @@ namespace HutongGames.PlayMaker
         public float Value;
 
         public static implicit operator FsmFloat(float value) => new FsmFloat { Value = value };
-        public override string ToString() => Value.ToString();
     }
 
     public class FsmVector3 : NamedVariable
@@ -151,11 +149,6 @@ namespace HutongGames.PlayMaker
             if (fsmEvent == null) return;
             if (ActiveState != null && ActiveState.Transitions.TryGetValue(fsmEvent.Name, out string next))
                 SetState(next);
-        }
-
-        public void Event(string eventName)
-        {
-            Event(new FsmEvent(eventName));
         }
 
         public void Update()

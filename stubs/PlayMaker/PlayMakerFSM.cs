@@ -1,6 +1,6 @@
 // Stand-in for PlayMaker's PlayMakerFSM component, not the real plug-in: holds an Fsm whose
 // states the host builds in code (AddState), enters the start state on Start, updates the
-// active state each frame, and SetState / SendEvent as the game and the host call them.
+// active state each frame, and SetState as the game and the host call it.
 using HutongGames.PlayMaker;
 using UnityEngine;
 
@@ -19,8 +19,6 @@ public class PlayMakerFSM : MonoBehaviour
     public FsmState AddState(string name, params FsmStateAction[] actions) => Fsm.AddState(name, actions);
 
     public void SetState(string stateName) => Fsm.SetState(stateName);
-
-    public void SendEvent(string eventName) => Fsm.Event(eventName);
 
     private void Start()
     {

@@ -14,11 +14,6 @@ namespace SimpleJSON
             get { return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : 0; }
             set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
-
-        public override string ToString() => Value;
-
-        public static implicit operator JSONNode(string s) => new JSONData(s);
-        public static implicit operator string(JSONNode d) => d == null ? null : d.Value;
     }
 
     /// <summary>A node holding one value (text or a whole number).</summary>

@@ -20,8 +20,6 @@ public class IronSourcePlacement
         this.rewardName = rewardName;
         this.rewardAmount = rewardAmount;
     }
-
-    public override string ToString() => placementName + " : " + rewardName + " : " + rewardAmount;
 }
 
 public static class IronSourceEvents
@@ -46,23 +44,18 @@ public class IronSource
 
     public static IronSource Agent => agent ?? (agent = new IronSource());
 
-    public string AppKey { get; private set; }
-    public bool Paused { get; private set; }
-
     public void init(string appKey, params string[] adUnits)
     {
-        AppKey = appKey;
         Debug.Log("IronSource: init " + appKey + " [" + string.Join(", ", adUnits ?? new string[0]) + "]");
     }
 
     public void validateIntegration()
     {
-        Debug.Log("IronSource: integration valid");
+        Debug.Log("IronSource: validateIntegration");
     }
 
     public void onApplicationPause(bool isPaused)
     {
-        Paused = isPaused;
     }
 
     public bool isRewardedVideoAvailable() => true;

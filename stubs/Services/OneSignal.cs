@@ -10,8 +10,6 @@ public static class OneSignal
 {
     public delegate void NotificationOpened(OSNotificationOpenedResult result);
 
-    public static NotificationOpened notificationOpenedDelegate;
-
     public static UnityBuilder StartInit(string appId, string googleProjectNumber = null)
     {
         return new UnityBuilder { appID = appId, googleProjectNumber = googleProjectNumber };
@@ -31,7 +29,6 @@ public static class OneSignal
 
         public void EndInit()
         {
-            OneSignal.notificationOpenedDelegate = notificationOpenedDelegate;
             Debug.Log("OneSignal: initialised for app " + appID);
         }
     }

@@ -29,15 +29,12 @@ namespace UnityEngine.Advertisements
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, InvalidData }
-
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
+        public static void CustomEvent(string customEventName, IDictionary<string, object> eventData = null)
         {
             string data = eventData == null ? "" : string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value));
             Debug.Log("Analytics: " + customEventName + (data.Length > 0 ? " {" + data + "}" : ""));
-            return AnalyticsResult.Ok;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Spine runtime (namespace Spine), not the real plug-in: skeleton data the
 // host fills in plain code (animations with their length and named events), a Skeleton holding
-// skin / flip / pose, and an AnimationState that plays one animation per track and raises
+// its flip, and an AnimationState that plays one animation per track and raises
 // Start, Event and Complete as the animation time passes. Nothing is drawn.
 using System;
 using System.Collections.Generic;
@@ -17,7 +17,6 @@ namespace Spine
         }
 
         public string Name { get; }
-        public override string ToString() => Name;
     }
 
     /// <summary>An event keyed at a time (seconds) in an animation; handed to AnimationState.Event handlers.</summary>
@@ -32,7 +31,6 @@ namespace Spine
 
         public EventData Data { get; }
         public float Time { get; }
-        public override string ToString() => Data.Name;
     }
 
     /// <summary>An animation: its name, its length in seconds and its events.</summary>
@@ -92,7 +90,7 @@ namespace Spine
         public bool HasSkin(string skinName) => skins.Contains(skinName);
     }
 
-    /// <summary>The posed skeleton: skin, flip and whether it is in its setup pose.</summary>
+    /// <summary>The skeleton: its data and flip.</summary>
     public class Skeleton
     {
         public Skeleton(SkeletonData data)
@@ -104,24 +102,16 @@ namespace Spine
         public SkeletonData Data { get; }
         public bool FlipX { get; set; }
 
-        /// <summary>Name of the skin in use; null for none.</summary>
-        public string Skin { get; private set; }
-
-        /// <summary>False once an animation has posed the bones, true after SetToSetupPose.</summary>
-        public bool InSetupPose { get; internal set; } = true;
-
-        /// <summary>Uses the named skin; throws when the skeleton has no skin of that name.</summary>
+        /// <summary>Throws when the skeleton has no skin of that name (nothing is drawn, so no skin is kept).</summary>
         public void SetSkin(string skinName)
         {
             if (skinName == null) throw new ArgumentNullException(nameof(skinName));
             if (!Data.HasSkin(skinName))
                 throw new ArgumentException("Skin not found: " + skinName, nameof(skinName));
-            Skin = skinName;
         }
 
         public void SetToSetupPose()
         {
-            InSetupPose = true;
         }
     }
 
@@ -139,9 +129,6 @@ namespace Spine
         public float animationTime;
         /// <summary>Times the end of the animation was reached.</summary>
         public int completedCount;
-
-
-        public override string ToString() => animation == null ? "<none>" : animation.name;
     }
 
     /// <summary>
@@ -171,8 +158,6 @@ namespace Spine
             this.skeleton = skeleton;
         }
 
-        public SkeletonData Data => data;
-
         /// <summary>Plays the named animation on the track from its start, replacing what was there.</summary>
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
@@ -190,7 +175,6 @@ namespace Spine
             while (tracks.Count <= trackIndex) tracks.Add(null);
             var entry = new TrackEntry { animation = animation, trackIndex = trackIndex, loop = loop };
             tracks[trackIndex] = entry;
-            if (skeleton != null) skeleton.InSetupPose = false;
             Start?.Invoke(entry);
             return entry;
         }

@@ -62,8 +62,6 @@ namespace Spine.Unity
             }
         }
 
-        public bool valid => Initialize();
-
         /// <summary>Builds the skeleton and its AnimationState once data is there; true when they exist.</summary>
         public bool Initialize(bool quiet = true)
         {

@@ -29,7 +29,6 @@ namespace UnityEngine
             set => s_DataPath = value;
         }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying => true;
         public static void OpenURL(string url) => Console.WriteLine("Application.OpenURL: " + url);
         public static void Quit() { Console.WriteLine("Application.Quit"); Engine.QuitRequested = true; }
     }
@@ -43,7 +42,5 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
     }
 }

@@ -15,10 +15,6 @@ namespace UnityEngine
         internal override void SetName(string value) { if (m_GameObject is object) m_GameObject.name = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -45,12 +41,8 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddTimer(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelTimers(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelTimers(this, methodName);
-        public bool IsInvoking() => Engine.HasTimer(this, null);
-        public bool IsInvoking(string methodName) => Engine.HasTimer(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine, null);
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, null, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this, null, null);
     }
 }

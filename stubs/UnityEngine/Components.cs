@@ -19,7 +19,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = isActiveAndEnabled && clip is object; }
         public void Stop() { isPlaying = false; }
@@ -45,10 +44,7 @@ namespace UnityEngine
         public Vector2 offset;
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-    }
+    public class BoxCollider2D : Collider2D { }
 
     public class Rigidbody2D : Component
     {

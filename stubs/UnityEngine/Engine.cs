@@ -16,8 +16,8 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit(); the host decides what to do (e.g. call Engine.Quit()).</summary>
         public static bool QuitRequested { get; internal set; }
         /// <summary>True while a scene build, Engine.Prefab or Instantiate runs: Awake/OnEnable wait until it ends.</summary>
-        public static bool Building => s_BuildDepth > 0;
-        public static int FrameCount { get; private set; }
+        internal static bool Building => s_BuildDepth > 0;
+        internal static int FrameCount { get; private set; }
 
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
         internal static readonly List<Component> s_Components = new List<Component>();
@@ -62,7 +62,7 @@ namespace UnityEngine
         }
 
         /// <summary>Takes go and its tree out of the scene: a prefab (no messages, not found, survives scene loads).</summary>
-        public static GameObject Asset(GameObject go)
+        internal static GameObject Asset(GameObject go)
         {
             Transform t = go.transform;
             if (t.m_Parent is object) { t.m_Parent.m_Children.Remove(t); t.m_Parent = null; }

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool m_Asset;        // taken out of the scene by Engine.Asset (set on a root)
         Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         public GameObject(string name, params Type[] components)
         {
@@ -74,21 +73,11 @@ namespace UnityEngine
             foreach (Component c in m_Components) if (c is T t && !c.m_Destroyed) return t;
             return default;
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (Component c in m_Components) if (c is T t && !c.m_Destroyed) list.Add(t);
             return list.ToArray();
-        }
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default;
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {

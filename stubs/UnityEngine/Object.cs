@@ -36,7 +36,6 @@ namespace UnityEngine
 
         // ---- Destroy ----
         public static void Destroy(Object obj) => Engine.ScheduleDestroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.ScheduleDestroy(obj, t);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -62,16 +61,9 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => (T[])FindObjectsOfType(typeof(T));
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, null);
         public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, true, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, !instantiateInWorldSpace, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, true, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, !worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, position, rotation);
 
         static Object Clone(Object original, Transform parent, bool keepLocal, Vector3? position, Quaternion? rotation)
         {

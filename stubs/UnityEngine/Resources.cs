@@ -7,14 +7,12 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type systemTypeInstance)
         {
             foreach (var r in Engine.s_Resources)
                 if (r.Key == path && systemTypeInstance.IsInstanceOfType(r.Value) && r.Value) return r.Value;
             return null;
         }
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
         /// <summary>Every asset of that type registered under "folder/..." (all of them for "").</summary>
         public static Object[] LoadAll(string path, Type systemTypeInstance)

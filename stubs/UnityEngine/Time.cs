@@ -10,7 +10,6 @@ namespace UnityEngine
         static float s_TimeScale = 1f;
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)s_Time;
         public static float timeSinceLevelLoad => (float)s_LevelTime;
         public static float realtimeSinceStartup => (float)s_Unscaled;
@@ -22,7 +21,6 @@ namespace UnityEngine
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * s_TimeScale;
             s_Unscaled += dt;
             s_Time += deltaTime;
@@ -32,7 +30,7 @@ namespace UnityEngine
         internal static void ResetClock()
         {
             s_Time = s_Unscaled = s_LevelTime = 0;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             s_TimeScale = 1f;
         }
     }

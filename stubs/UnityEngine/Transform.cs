@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's Transform and RectTransform (not the real engine): the parent /
 // child tree, Find by path, and positions kept simple: position = parent's position + localPosition
-// (no parent scale or rotation applied); rotation = parent's rotation * localRotation.
+// (no parent scale or rotation applied); rotation = parent's rotation * local rotation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,7 +23,6 @@ namespace UnityEngine
             get => m_Parent is null ? m_LocalPosition : m_Parent.position + m_LocalPosition;
             set => m_LocalPosition = m_Parent is null ? value : value - m_Parent.position;
         }
-        public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
         public Quaternion rotation
         {
             get => m_Parent is null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation;

@@ -20,7 +20,6 @@ namespace UnityEngine
         volatile bool m_Done;
         string m_Error, m_Text = "";
 
-        public WWW(string url) : this(url, null) { }
         public WWW(string url, WWWForm form)
         {
             this.url = url;
@@ -43,7 +42,6 @@ namespace UnityEngine
 
         public string url { get; }
         public string error => m_Done ? m_Error : null;
-        public string text => m_Done ? m_Text : "";
         public override bool keepWaiting => !m_Done;
     }
 }
