@@ -174,10 +174,11 @@ public static class LevelScene
         }
 
         // The courier and the reward packs.
-        fight.flyObj = Btn("Courier", null, "Courier", null, false).gameObject;
-        fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => fight.flyObj.SetActive(false));
-        fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => fight.IncreaseFlyPackCount());
-        fight.flyObj.GetComponent<Button>().onClick.AddPersistentListener(() => playLog.LogFlyCoins());
+        Button courier = Btn("Courier", null, "Courier", null, false);
+        fight.flyObj = courier.gameObject;
+        courier.onClick.AddPersistentListener(() => fight.flyObj.SetActive(false));
+        courier.onClick.AddPersistentListener(() => fight.IncreaseFlyPackCount());
+        courier.onClick.AddPersistentListener(() => playLog.LogFlyCoins());
         fight.flyObj.AddComponent<Animator>();
         Transform packs = Node("Packs", null).transform;
         fight.flyPack = Pack("Courier", packs);
