@@ -17,22 +17,24 @@ namespace Game.Tests
     /// <summary>J20 to J22: services at start, PlayMaker actions, the small parts.</summary>
     public class PartsTests
     {
-        /// <summary>Standard input for the start: "wait 0.05" (10 ms apart) until the install record
-        /// is sent or the polls run out, then the commands.</summary>
+        /// <summary>Standard input for the start: "wait 0.05" (10 ms apart) while the awaited answer is
+        /// pending and the polls last, then the commands.</summary>
         sealed class Commands : TextReader
         {
             readonly Queue<string> lines;
+            readonly Func<bool> pending;
             int polls;
 
-            public Commands(int polls, params string[] lines)
+            public Commands(Func<bool> pending, int polls, params string[] lines)
             {
+                this.pending = pending;
                 this.polls = polls;
                 this.lines = new Queue<string>(lines);
             }
 
             public override string ReadLine()
             {
-                if (polls-- > 0 && PlayerPrefs.GetInt("sanalytics_requested", 0) == 0)
+                if (polls-- > 0 && pending())
                 {
                     Thread.Sleep(10);
                     return "wait 0.05";
@@ -62,9 +64,10 @@ namespace Game.Tests
                     {
                         HttpListenerContext context = listener.GetContext();
                         string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                        lock (requests) requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + body);
-                        context.Response.StatusCode = 200;
+                        // The first record is refused, as by a server that is down.
+                        context.Response.StatusCode = requests.Count == 0 ? 503 : 200;
                         context.Response.Close();
+                        lock (requests) requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + body);
                     }
                 }
                 catch (Exception) { }
@@ -77,16 +80,16 @@ namespace Game.Tests
             try
             {
                 Console.SetOut(printed);
-                // No listener yet: the record fails and stays unsent.
-                Console.SetIn(new Commands(50, "quit"));
+                listener.Start();
+                serving.Start();
+                // The first answer is an error: the record stays unsent.
+                Console.SetIn(new Commands(() => requests.Count == 0, 1000, "wait 0.5", "quit"));
                 Assert.Equal(0, Program.Main(start));
                 Assert.Equal(0, PlayerPrefs.GetInt("sanalytics_requested", 0));
 
-                listener.Start();
-                serving.Start();
                 for (int run = 0; run < 2; run++)
                 {
-                    Console.SetIn(new Commands(300, "click Menu/BtnSettings", "click Menu/Window/Settings/Share", "click Menu/Window/Settings/Rate", "quit"));
+                    Console.SetIn(new Commands(() => PlayerPrefs.GetInt("sanalytics_requested", 0) == 0, 1000, "click Menu/BtnSettings", "click Menu/Window/Settings/Share", "click Menu/Window/Settings/Rate", "quit"));
                     Assert.Equal(0, Program.Main(start));
                     Assert.Equal(1, PlayerPrefs.GetInt("sanalytics_requested", 0));
                 }
@@ -101,8 +104,8 @@ namespace Game.Tests
                 listener.Stop();
                 if (serving.IsAlive) serving.Join();
             }
-            Assert.Single(requests);
-            Assert.Matches(@"^POST /record/\?game_id=1 rnd=\d+$", requests[0]);
+            Assert.Equal(2, requests.Count); // refused, then recorded; none once recorded
+            Assert.All(requests, request => Assert.Matches(@"^POST /record/\?game_id=1 rnd=\d+$", request));
             string log = printed.ToString();
             Assert.DoesNotContain("error:", log);
             Assert.Contains("OneSignal: initialised", log);
