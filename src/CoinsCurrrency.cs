@@ -218,8 +218,8 @@ public class CoinsCurrrency
 			}
 			else if(yc1 > yc2)
 			{
-				CoinsCurrrency result = yc1 * (1f / yc2.ConvertToLong());
-				return (result.ConvertToLong());
+				// Worked in double: a float factor of 1/yc2 loses the fractions below the next limb.
+				return (float)(double.Parse(yc1.GetText()) / double.Parse(yc2.GetText()));
 			}
         }
 		
@@ -409,7 +409,7 @@ public class CoinsCurrrency
         // "1.23K", 12,345 "12.3K", 123,456 "123K".
         if (idex < 10)
         {
-            tsub = Mathf.FloorToInt(tsub * 100);
+            tsub = Mathf.RoundToInt(tsub * 1000) / 10;
             if (tsub < 10)
             {
                 result = idex + ".0" + tsub;
@@ -421,7 +421,7 @@ public class CoinsCurrrency
         }
         else if (idex < 100 && idex >= 10)
         {
-            tsub = Mathf.FloorToInt(tsub * 10);
+            tsub = Mathf.RoundToInt(tsub * 1000) / 100;
             result = idex + "." + tsub;
         }
         else

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Types out Dialogue lines one at a time, and any clickTarget button advances to the next line.
@@ -15,13 +16,14 @@ public class CutsceneDialogue : MonoBehaviour
     public string[] Dialogue;
     public Text textHolder;
 
-    int currentIndex;
+    int currentIndex = -1;
     int totalDialogue;
+    Queue<int> closingPanels = new Queue<int>();
 
     void Start()
     {
         totalDialogue = Dialogue.Length;
-        StartDialogue(currentIndex);
+        StartDialogue(0);
 
         foreach (GameObject targetGO in clickTarget)
         {
@@ -50,7 +52,8 @@ public class CutsceneDialogue : MonoBehaviour
 
     public void StartDialogue(int index)
     {        
-        // Runs before currentIndex changes, so it closes the panel of the line being left.
+        // Runs before currentIndex changes, so it closes the panel of the line being left (none
+        // before the first line).
         ClosePreviousdialogue();
         currentIndex = index;
         StartCoroutine(ShowText(Dialogue[index], textHolder));
@@ -67,6 +70,10 @@ public class CutsceneDialogue : MonoBehaviour
         iconNext.SetActive(false);
         textHolder.text = string.Empty;
         StopAllCoroutines();
+        if (currentIndex < 0 || currentIndex >= nextActivePanel.Length || nextActivePanel[currentIndex] == null)
+        {
+            return;
+        }
         nextActivePanel[currentIndex].GetComponent<Animator>().SetTrigger("Close");
 
         // run event
@@ -77,19 +84,16 @@ public class CutsceneDialogue : MonoBehaviour
         }
 
         // unactive after show  effect
+        closingPanels.Enqueue(currentIndex);
         Invoke("UnActivePreviousDialog", 1.2f);
     }
 
     /// <summary>
-    /// Fires 1.2 s after the close trigger. By then currentIndex is the new line, so index - 1 is
-    /// the panel just closed.
+    /// Fires 1.2 s after the close trigger and hides the panel that was closed then.
     /// </summary>
     public void UnActivePreviousDialog()
     {
-        if (currentIndex - 1 >= 0 )
-        {
-            nextActivePanel[currentIndex - 1].SetActive(false);
-        }
+        nextActivePanel[closingPanels.Dequeue()].SetActive(false);
     }
 
     public void ActivePanelByIndex(int index)

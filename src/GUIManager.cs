@@ -124,7 +124,7 @@ public class GUIManager : Singleton<GUIManager>
             {
                 foreach (Text text in spartText)
                 {
-                    text.text = GameManager.Instance.GetCurrentPart().ToString();
+                    text.text = GameManager.NumberFormat(GameManager.Instance.GetCurrentPart().ToString(), 0);
                 }
             }
         }
@@ -156,7 +156,7 @@ public class GUIManager : Singleton<GUIManager>
             {
                 foreach (Text text in gemText)
                 {
-                    text.text = GameManager.GetCurrentGem().ToString();
+                    text.text = GameManager.NumberFormat(GameManager.GetCurrentGem().ToString(), 0);
                 }
             }
         }

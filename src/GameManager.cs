@@ -683,11 +683,11 @@ public class GameManager : PersistentSingleton<GameManager>
         {
             foreach (Member member in teamMember)
             {
-                // Prestige percentages apply to base stats. Example: globalAttack 50 sets attack
-                // to base times 1.5. It runs once per new roster, and the flag is cleared
-                // afterwards.
-                member._attack = member._baseAttack * ((this.playerData.globalAttack / 100f) + 1);
-                member._health = member._baseHealth * ((this.playerData.globalHealth / 100f) + 1);
+                // Prestige percentages apply to the new roster's stats, slot rate included.
+                // Example: globalAttack 50 gives 1.5 times the attack. It runs once per new
+                // roster, and the flag is cleared afterwards.
+                member._attack = member._attack * ((this.playerData.globalAttack / 100f) + 1);
+                member._health = member._health * ((this.playerData.globalHealth / 100f) + 1);
                 member._currentHealth = member._health;
             }
             // Multiplies the current damage, not a base value, so running it twice would stack the
@@ -847,11 +847,10 @@ public class GameManager : PersistentSingleton<GameManager>
         // The enemy table and single-mode data reset above are replaced by these loads, since the
         // file no longer exists and defaults are rebuilt.
         LoadEnemyBaseStat();
-        LoadPlayerData();
-        // The roster must be rebuilt before the weapon sync. GetCurrentTeam calls Initdb, which
-        // marks the roster new, but LoadPlayerData has already run, so the prestige bonus waits
-        // for the next LoadPlayerData.
+        // GetCurrentTeam calls Initdb, which marks the new roster, so LoadPlayerData then applies
+        // the prestige bonus to it. Both run before the weapon sync.
         GetCurrentTeam();
+        LoadPlayerData();
         // Copies the reloaded damage onto the live weapon, which otherwise keeps its value from
         // before the prestige.
         touchWeapon.damage = touchWeaponData.dmg;
@@ -939,21 +938,21 @@ public class GameManager : PersistentSingleton<GameManager>
 
         // One leading digit keeps two decimals and two digits keep one; three digits keep none.
         // Example: 0.234 becomes 23, so "1234567" prints "1.23M". The decimals are cut off, not
-        // rounded. A leading zero is lost, so "1050" prints "1.5K".
+        // rounded, and a leading zero stays, so "1050" prints "1.05K".
         if (round < 10)
         {
-            end_round = Mathf.FloorToInt(end_round * 100f);
+            end_round = Mathf.RoundToInt(end_round * 1000f) / 10;
         }
         else if (round < 100 && round >= 10)
         {
-            end_round = Mathf.FloorToInt(end_round * 10f);
+            end_round = Mathf.RoundToInt(end_round * 1000f) / 100;
         }
         else
         {
             return round + formated[count];
         }
 
-        numberformat = round + "." + end_round;
+        numberformat = round + "." + end_round.ToString(round < 10 ? "00" : "0");
         return numberformat + formated[count];
     }
     /// <summary>
@@ -1094,6 +1093,8 @@ public class GameManager : PersistentSingleton<GameManager>
         ES2.Delete("log.txt");
         currentCoins = new CoinsCurrrency(0);
         currentPart = 0;
+        currentMerchantTicket = 0;
+        flyPackCount = backtimeCount = backtimeDecepticonCount = 0;
         lastMainUpdateCost = new CoinsCurrrency(0);
         teamMember = new List<Member>();
         currentMember = new List<Member>();

@@ -18,6 +18,8 @@ public class StartScreen : MonoBehaviour
 
     /// how long we'll wait after a click or autoskip has been triggered
     protected float _delayAfterClick = 1.0f;
+    /// set once a load is on its way, so a later press starts no second one
+    protected bool _loading;
     
 	// Use this for initialization
 	protected virtual void Start ()
@@ -51,6 +53,10 @@ public class StartScreen : MonoBehaviour
     /// </summary>
     public virtual void ButtonPressed()
     {
+        if (_loading)
+        {
+            return;
+        }
         FaderOn(true, _delayAfterClick);
         StartCoroutine(LoadFirstLevel());
     }
@@ -61,6 +67,7 @@ public class StartScreen : MonoBehaviour
     /// <returns>The first level.</returns>
     protected virtual IEnumerator LoadFirstLevel()
     {
+        _loading = true;
         yield return new WaitForSeconds(_delayAfterClick);
         LoadingSceneManager.LoadScene(NextLevel);
     }

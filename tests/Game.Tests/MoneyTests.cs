@@ -30,6 +30,7 @@ namespace Game.Tests
             Assert.Equal("0", (new CoinsCurrrency(5) - new CoinsCurrrency(7)).GetText()); // clamped at zero
             Assert.Equal("1500000000", (new CoinsCurrrency("1000000000") * 1.5f).GetText()); // fraction into the limb below
             Assert.Equal("6", (new CoinsCurrrency(5) * 1.1f).GetText());
+            Assert.Equal(2e8f, new CoinsCurrrency("1000000000000000000") / new CoinsCurrrency("5000000000")); // a divisor of fewer limbs
             Assert.True(new CoinsCurrrency("1000000000") > new CoinsCurrrency(999999999));
             Assert.True(new CoinsCurrrency(20) <= new CoinsCurrrency(20));
             Assert.False(new CoinsCurrrency(19) >= new CoinsCurrrency(20));
@@ -39,6 +40,7 @@ namespace Game.Tests
             Assert.Equal("123B", new CoinsCurrrency("123456789012").GetFormatted());
             Assert.Equal("5AA", new CoinsCurrrency("5000000000000000").GetFormatted());
             Assert.Equal("5K", GameManager.NumberFormat("5000"));
+            Assert.Equal("1.05K", GameManager.NumberFormat("1050")); // the decimals keep their leading zero
             Assert.Equal(12.3f, GameManager.GetFourNumber("12.345K"));
             Assert.Equal("M", GameManager.GetCurrency("1.23M"));
             Assert.Equal(1, GameManager.ParseNumberFromFormat("1.23M"));
