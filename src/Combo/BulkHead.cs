@@ -119,6 +119,7 @@ namespace Combo
             ToughnessReduce = 0.16f;
             ToughnessHealthCondition = 0.6f;
             bigGuyRate = 0.3f;
+            regenerationRate = 0.003f;
             bashDmgBonusRate = 1.75f;
             angerTimeMax = 15f;
 

@@ -322,11 +322,11 @@ namespace Combo
 		}
 
 		public virtual void UpdateMemberStatBySlot(int slotIndex){
-			memberCritter [slotIndex].baseDamage = GameManager.Instance.currentMember [slotIndex]._attack;
+			memberCritter [slotIndex].baseDamage = memberCritter [slotIndex].critterStat._attack;
 			// Adds the max-health gain to current health, so an upgrade heals by the amount it
 			// raised the cap and keeps damage already taken.
-			memberCritter [slotIndex].critterStat._currentHealth += (GameManager.Instance.currentMember [slotIndex]._health - memberCritter [slotIndex]._health.startingHealth);
-			memberCritter [slotIndex]._health.SetupHp (GameManager.Instance.currentMember [slotIndex]._health, 
+			memberCritter [slotIndex].critterStat._currentHealth += (memberCritter [slotIndex].critterStat._health - memberCritter [slotIndex]._health.startingHealth);
+			memberCritter [slotIndex]._health.SetupHp (memberCritter [slotIndex].critterStat._health, 
 								memberCritter [slotIndex].critterStat._currentHealth);
 
 		}

@@ -78,12 +78,12 @@ namespace Combo
 			{
 				currentHealth = current;
 				// Slider runs 0..100 as a percentage of starting health, not raw health.
-				healthSlider.value = 100;
+				healthSlider.value = CoinsCurrrency.Remap(currentHealth,new CoinsCurrrency(0), startingHealth,0,100);
 			}
 			else if (_controller == null)
 			{
 				currentHealth = current;
-				healthSlider.value = 100;
+				healthSlider.value = CoinsCurrrency.Remap(currentHealth,new CoinsCurrrency(0), startingHealth,0,100);
 			}
 
 			healthSlider.gameObject.SetActive(true);
@@ -126,7 +126,7 @@ namespace Combo
                 return true;
 			}
             // The hit animation is skipped when the model has no hit animation name.
-            if (_controller.model.beHitted != string.Empty)
+            if (_controller != null && _controller.model.beHitted != string.Empty)
             {
                 _controller.model.PlayAnimationOnTrack(_controller.model.beHitted,4,0,false);
             }
@@ -162,7 +162,7 @@ namespace Combo
         /// </summary>
         public void RegenHealth (CoinsCurrrency healthAmount)
         {
-            if (_controller._currentState != State.Death && _controller._currentState != State.StartDeath)
+            if (_controller == null || (_controller._currentState != State.Death && _controller._currentState != State.StartDeath))
             {
                 // Increase the current health, capped at the starting health.
                 CoinsCurrrency hpbonus = startingHealth - currentHealth;

@@ -158,7 +158,11 @@ namespace Combo
 
         void Save()
         {
-            Skill.Save();
+            // The boss entries have no Skill to save.
+            if (Skill != null)
+            {
+                Skill.Save();
+            }
         }
 
         public void LevelUp ()

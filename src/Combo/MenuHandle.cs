@@ -39,7 +39,7 @@ namespace Combo
             if (quitMessBox != null && Input.GetKeyDown(KeyCode.Escape))
             {
                 // Escape order: daily gift first, then achievements, then the menu history. With
-                // no history it shows the quit box.
+                // no history, or no menu open, it shows the quit box.
                 if (_dailyGiftWindow.activeSelf)
                 {
                     _dailyGiftWindow.SetActive(false);
@@ -48,7 +48,7 @@ namespace Combo
                 {
                     _achievementWindow.SetActive(false);
                 }
-                else if (menuLog.Count == 0)
+                else if (menuLog.Count == 0 || currentActive == null)
                 {
                     quitMessBox.gameObject.SetActive(true);
                 }

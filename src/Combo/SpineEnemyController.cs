@@ -72,8 +72,8 @@ namespace Combo
                     break;
             }
 
-            // isBoss is only ever set here, never cleared here; it is cleared on death or GetOut,
-            // so a reused controller relies on those to drop the flag.
+            // isBoss is only ever set here, never cleared here; it is cleared on death, GetOut or
+            // PlayerLose, so a reused controller relies on those to drop the flag.
             if (modelIndex >= 3)
             {
                 isBoss = true;
@@ -147,6 +147,7 @@ namespace Combo
         public void PlayerLose()
         {
             _currentState = State.GetOut;
+            isBoss = false;
         }
 
         public override bool TakeDamage(CoinsCurrrency damage)

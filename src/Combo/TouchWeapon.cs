@@ -82,9 +82,7 @@ namespace Combo
                 tapped = 0;
             }
             // Drops taps older than one second so taps.Count is the rate over the last second.
-            // Removing while indexing forward skips the entry that moves into slot i, so a second
-            // stale tap may stay until a later frame.
-            for (int i = 0; i < taps.Count; i++)
+            for (int i = taps.Count - 1; i >= 0; i--)
             {
                 if (taps[i] <= Time.timeSinceLevelLoad - 1)
                 {
@@ -196,6 +194,8 @@ namespace Combo
             autoTapArtifact.transform.position = autoTapSpawnPoint.transform.position;
             autoTapArtifact.SetActive(true);
             autoTapTime = tapTime;
+            // A new start replaces a running one rather than firing beside it.
+            StopAllCoroutines();
             StartCoroutine(AutoTap(tapRate));
             StartCoroutine(AutoTapCountDown());
         }
@@ -204,6 +204,7 @@ namespace Combo
             autoTapArtifact.transform.position = spawnPosition;
             autoTapArtifact.SetActive(true);
             autoTapTime = tapTime;
+            StopAllCoroutines();
             StartCoroutine(AutoTap(tapRate));
             StartCoroutine(AutoTapCountDown());
         }
@@ -215,8 +216,8 @@ namespace Combo
         {
             while (autoTapTime > 0)
             {
-                autoTapTime--;
                 yield return new WaitForSeconds(1f);
+                autoTapTime--;
             }
             yield return true;
         }

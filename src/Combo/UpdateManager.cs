@@ -248,7 +248,8 @@ namespace Combo
 
             // Milestones cycle through health, attack and weapon in that order. The array index is
             // the number of completed cycles. For example, ordinal 3 gives index 0, ordinal 4
-            // gives index 1, and ordinal 6 gives index 1.
+            // gives index 1, and ordinal 6 gives index 1. Past the end of a bonus array the last
+            // bonus repeats.
             int EachArrayIndex = 0;
             if (SeriesIndex % 3 == 0)
             {
@@ -287,7 +288,7 @@ namespace Combo
             switch (SeriesIndex)
             {
                 case 1:
-                    updateValue = MainUpdateType["HeroHealth"][EachArrayIndex];
+                    updateValue = MainUpdateType["HeroHealth"][Mathf.Min(EachArrayIndex, MainUpdateType["HeroHealth"].Length - 1)];
 
 
                     foreach (var member in PersistentSingleton<GameManager>.Instance.teamMember)
@@ -304,7 +305,7 @@ namespace Combo
                     _fightManager.UpdateMemberStat();
                     break;
                 case 2:
-                    updateValue = MainUpdateType["HeroAtt"][EachArrayIndex];
+                    updateValue = MainUpdateType["HeroAtt"][Mathf.Min(EachArrayIndex, MainUpdateType["HeroAtt"].Length - 1)];
                     foreach (var member in PersistentSingleton<GameManager>.Instance.teamMember)
                     {
                         if (member != null)
@@ -317,7 +318,7 @@ namespace Combo
 
                     break;
                 case 3:
-                    updateValue = MainUpdateType["RingAtt"][EachArrayIndex];
+                    updateValue = MainUpdateType["RingAtt"][Mathf.Min(EachArrayIndex, MainUpdateType["RingAtt"].Length - 1)];
 
                     // The weapon damage is copied into touchWeaponData so the saved data matches
                     // the live weapon.
@@ -585,10 +586,10 @@ namespace Combo
             _heroUpdateObjs.heroDes_curLevel_skill[slotIndex].text = heroDes_curLevel_skill;
 
 
-            // The next-level stats are multiplied by the slot rate again, while the current stats
-            // are shown unscaled in the unlocked branch.
-            _heroUpdateObjs.heroDes_nextLevel_dmg[slotIndex].text = "Dmg: <color=#e48f48>" + (GetHeroNextLevelUpDmgBySlot(slotIndex)[0] * (float)PersistentSingleton<GameManager>.Instance.SlotStatRate[slotIndex]).GetFormatted() + "</color>";
-            _heroUpdateObjs.heroDes_nextLevel_hp[slotIndex].text = "Hp: <color=#e48f48>" + (GetHeroNextLevelUpDmgBySlot(slotIndex)[1] * (float)PersistentSingleton<GameManager>.Instance.SlotStatRate[slotIndex]).GetFormatted() + "</color>";
+            // A locked slot's next-level stats come from teamMember, so they get the slot rate
+            // that an owned hero's stats already hold.
+            _heroUpdateObjs.heroDes_nextLevel_dmg[slotIndex].text = "Dmg: <color=#e48f48>" + (GetHeroNextLevelUpDmgBySlot(slotIndex)[0] * (isLock ? (float)PersistentSingleton<GameManager>.Instance.SlotStatRate[slotIndex] : 1f)).GetFormatted() + "</color>";
+            _heroUpdateObjs.heroDes_nextLevel_hp[slotIndex].text = "Hp: <color=#e48f48>" + (GetHeroNextLevelUpDmgBySlot(slotIndex)[1] * (isLock ? (float)PersistentSingleton<GameManager>.Instance.SlotStatRate[slotIndex] : 1f)).GetFormatted() + "</color>";
 
             _heroUpdateObjs.heroDes_nextLevel_skill[slotIndex].text = heroDes_nextLevel_skill;
         }
@@ -640,9 +641,9 @@ namespace Combo
             return totalUpdateCost;
         }
         /// <summary>
-        /// This returns {attack, health} after the next click. An unhired slot falls back to its
-        /// teamMember entry so the locked preview can use it. The 6.27 and 5.7 promotion factors
-        /// here differ from the 6 and 5 applied in UpdateHeroLevel.
+        /// This returns {attack, health} after the next click, with the factors UpdateHeroLevel
+        /// applies. An unhired slot falls back to its teamMember entry so the locked preview can
+        /// use it.
         /// </summary>
         public virtual CoinsCurrrency[] GetHeroNextLevelUpDmgBySlot(int slotIndex)
         {
@@ -657,17 +658,17 @@ namespace Combo
             }
 
             float changeStatRateNormal = 1.3f;
-            float changeStatRateBoss = 6.27f;
+            float changeStatRateBoss = 6f;
             float curUpdateLevel = holderMember._level;
 
             curUpdateLevel = curUpdateLevel + 0.1f;
-            float returnText = curUpdateLevel - Mathf.FloorToInt(curUpdateLevel);
+            // Rounded to whole tenths as in UpdateHeroLevel, so float error near sub-step 5
+            // doesn't pick the other branch.
+            float returnText = Mathf.Round((curUpdateLevel - Mathf.FloorToInt(curUpdateLevel)) * 10);
 
             CoinsCurrrency[] curStatArray;
 
-            // This compares the raw fraction to 0.5 without the rounding used elsewhere, so float
-            // error near sub-step 5 can pick the other branch.
-            if (returnText <= 0.5)
+            if (returnText <= 5)
             {
                 curStatArray = new CoinsCurrrency[2]
                 {
@@ -679,7 +680,7 @@ namespace Combo
             {
                 if (slotIndex == 0 && curUpdateLevel < 2.1)
                 {
-                    changeStatRateBoss = 5.7f;
+                    changeStatRateBoss = 5f;
                 }
                 curStatArray = new CoinsCurrrency[2]
                 {
@@ -756,21 +757,21 @@ namespace Combo
                 
                 
                 case 1:
-                    updateValue = MainUpdateType["HeroHealth"][EachArrayIndex];
+                    updateValue = MainUpdateType["HeroHealth"][Mathf.Min(EachArrayIndex, MainUpdateType["HeroHealth"].Length - 1)];
                     updateText = "+{0}% Herobot Health";
                     _heroUpdateObjs._MainIconHeart.SetActive(true);
                     _heroUpdateObjs._MainIconDmg.SetActive(false);
                     _heroUpdateObjs._MainIconRingDmg.SetActive(false);
                     break;
                 case 2:
-                    updateValue = MainUpdateType["HeroAtt"][EachArrayIndex];
+                    updateValue = MainUpdateType["HeroAtt"][Mathf.Min(EachArrayIndex, MainUpdateType["HeroAtt"].Length - 1)];
                     updateText = "+{0}% Herobot Damage";
                     _heroUpdateObjs._MainIconDmg.SetActive(true);
                     _heroUpdateObjs._MainIconHeart.SetActive(false);
                     _heroUpdateObjs._MainIconRingDmg.SetActive(false);
                     break;
                 case 3:
-                    updateValue = MainUpdateType["RingAtt"][EachArrayIndex];
+                    updateValue = MainUpdateType["RingAtt"][Mathf.Min(EachArrayIndex, MainUpdateType["RingAtt"].Length - 1)];
                     updateText = "+{0}% Artifact Damage";
                     _heroUpdateObjs._MainIconRingDmg.SetActive(true);
                     _heroUpdateObjs._MainIconDmg.SetActive(false);
@@ -851,8 +852,6 @@ namespace Combo
 
             _RingCost.text = (GetNextUpdateRingCost().GetFormatted());
 
-            // The preview uses a sub-level factor of 1.3 in all cases, while UpdateRingLevel
-            // applies 1.334 or 1.25.
             _RingDmg.text = "+" + (GetNextLevelRingDmg() - PersistentSingleton<GameManager>.Instance.touchWeaponData.dmg).GetFormatted();
 
             _RingSecondLevel.value = PersistentSingleton<GameManager>.Instance.touchWeaponData.secondLevel;
@@ -903,7 +902,8 @@ namespace Combo
         }
         public virtual CoinsCurrrency GetNextLevelRingDmg()
         {
-            float sublevelChange = 1.3f;
+            // The same factors as UpdateRingLevel.
+            float sublevelChange = PersistentSingleton<GameManager>.Instance.touchWeaponData.level < 2 ? 1.25f : 1.334f;
             float levelChange = 7.12f;
 
             float curUpdateLevel = PersistentSingleton<GameManager>.Instance.touchWeaponData.secondLevel;
