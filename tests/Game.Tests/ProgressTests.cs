@@ -66,6 +66,7 @@ namespace Game.Tests
             Play.Run(host, "click Upgrades/Heroes/Hero1/LevelUgrade/Lock/Hire");
             Member first = Game.currentMember[0], second = Game.currentMember[1];
             Assert.Equal("384", second._attack.GetText()); // 16 x the slot rate 24
+            Assert.Equal("Dmg: <color=#e48f48>499</color>", host.Text("Upgrades/Heroes/HeroDes (1)/next_level/dmg")); // the rate is in already
 
             // Slot 0 below level 2: a step (x1.3) costs twice the last (20, 40...); the sixth, the
             // promotion, costs 4.5x and multiplies the stats by 5.
@@ -73,7 +74,9 @@ namespace Game.Tests
             Assert.Equal("99980", Coins);
             Assert.Equal("16", first._attack.GetText());
             Assert.Equal("1", host.Text("Upgrades/Heroes/Hero0/SecondLevel/CurrentSecondLevel"));
-            for (int i = 0; i < 4; i++) Play.Run(host, "click " + HeroLevel);
+            for (int i = 0; i < 3; i++) Play.Run(host, "click " + HeroLevel);
+            Assert.Equal("+12", host.Text(HeroLevel + "/Dmg")); // the fifth step is x1.3 too, whatever the float error of the level
+            Play.Run(host, "click " + HeroLevel);
             Assert.Equal(100000 - 620, int.Parse(Coins));
             Assert.Equal("49", first._attack.GetText());
             Assert.Equal("1.44K", host.Text(HeroLevel + "/Cost"));
@@ -133,6 +136,15 @@ namespace Game.Tests
             Assert.Equal(10, Game.singleModeData["mainUpdatePoint"]);
             Assert.Equal("Next update level 15", host.Text("Upgrades/Main/Title"));
             Assert.False(host.Find("Upgrades/Main/Update").GetComponent<Button>().interactable);
+
+            // Past the end of a bonus table its last bonus repeats: the ninth weapon milestone.
+            Game.singleModeData["mainUpdatePoint"] = 130;
+            Upgrades.AddMainUpdatePoint(135);
+            Game.currentCoins = new CoinsCurrrency("1000000000");
+            Play.Run(host, "wait 0.1");
+            Assert.Equal("+1000% Artifact Damage", host.Text("Upgrades/Main/Title"));
+            Play.Run(host, "click Upgrades/Main/Update");
+            Assert.Equal("11", Game.touchWeapon.damage.GetText());
             Assert.Empty(Engine.Errors);
         }
 
@@ -391,6 +403,7 @@ namespace Game.Tests
             {
                 game.singleModeData["currentStage"] = 70;
                 game.currentCoins = new CoinsCurrrency(5000);
+                game.playerData.globalAttack = 50;
             });
             Assert.Equal(70, Fight.currentStage);
             Play.Run(host, "click Menu/BtnGlobal");
@@ -398,7 +411,8 @@ namespace Game.Tests
             Assert.Equal(0, Fight.currentStage);
             Assert.Equal("0", Coins);
             Assert.Equal(5, Game.currentMember.Count); // every unlocked hero, at its base stats
-            Assert.Equal("12", Game.currentMember[0]._attack.GetText());
+            Assert.Equal("18", Game.currentMember[0]._attack.GetText()); // 12 with the prestige bonus of 50%
+            Assert.Equal("576", Game.currentMember[1]._attack.GetText()); // 16 x the slot rate 24, +50%
             Assert.Equal(70, Game.playerData.level);
             Assert.Equal("+98", host.Text("Boxes/Prestige/Amount")); // CaculateSpart(70)
             Assert.Null(host.Find("Boxes/Prestige/Cancel")); // OK only: the reward unfreezes the fight

@@ -62,6 +62,15 @@ namespace Game.Tests
         public void MenusOpenOneAtATimeAndEscapeWalksBackThenAsksToQuit()
         {
             Host host = Play.Level();
+            // A menu closed by its own button: Escape asks to quit, and taps work again.
+            Play.Run(host, "click Menu/BtnQuest");
+            Play.Run(host, "click Menu/BtnQuest");
+            Play.Run(host, "key Escape");
+            Assert.True(Shown(host, "Boxes/Quit"));
+            Assert.True(GameManager.Instance.touchWeapon.GetComponent<BoxCollider2D>().enabled);
+            Play.Run(host, "wait 2.1"); // Cancel comes on 2 s after the box starts
+            Play.Run(host, "click Boxes/Quit/Cancel");
+
             Play.Run(host, "click Menu/BtnQuest");
             Play.Run(host, "click Menu/BtnGlobal");
             Assert.False(Shown(host, "Menu/Window/Quest"));
@@ -191,7 +200,7 @@ namespace Game.Tests
                 cut.clickTarget = new[] { next };
                 cut.iconNext = new GameObject("Icon");
                 cut.textHolder = new GameObject("Text").AddComponent<Text>();
-                cut.Dialogue = new[] { "Press the red button", "Go" };
+                cut.Dialogue = new[] { "Press the red button", "Go", "Ok" }; // no panel for the last line
             });
             Engine.LoadScene("Cutscene");
             Engine.Run(0.6f);
@@ -206,6 +215,9 @@ namespace Game.Tests
             Engine.Run(1.5f);
             Assert.Equal("Go", cut.textHolder.text);
             Assert.False(Engine.Find("Panel0").activeSelf);
+            next.onClick.Invoke();
+            Engine.Run(1.5f);
+            Assert.Equal("Ok", cut.textHolder.text);
             next.onClick.Invoke();
             Engine.Run(1f);
             Assert.True(cut.gameObject.activeSelf);
