@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J3 to J6: taps, waves and bosses, heroes, ultimates, played through the host.</summary>
+    /// <summary>Taps, waves and bosses, heroes, ultimates, played through the host.</summary>
     public class FightTests
     {
         const string TotalHp = "HUD/TotalHealth/totalHpText";
@@ -58,7 +58,7 @@ namespace Game.Tests
             }
         }
 
-        // J3 ---------------------------------------------------------------------------------
+        // Taps -------------------------------------------------------------------------------
 
         [Fact]
         public void ATapShootsTheNearestEnemyAndItsCoinsArePaidOnce()
@@ -107,7 +107,7 @@ namespace Game.Tests
             Assert.Equal("8", host.Text(TotalHp));
         }
 
-        // J4 ---------------------------------------------------------------------------------
+        // Waves and bosses -------------------------------------------------------------------
 
         [Fact]
         public void ClearedWavesBringTheBossAndKillingItMovesToTheNextStage()
@@ -169,7 +169,7 @@ namespace Game.Tests
             Assert.True(host.Find("HUD/CallBoss").activeSelf);
         }
 
-        // J5 ---------------------------------------------------------------------------------
+        // Heroes -----------------------------------------------------------------------------
 
         [Fact]
         public void AHiredHeroFightsTheEnemiesByItself()
@@ -229,7 +229,7 @@ namespace Game.Tests
             Assert.Equal(30f, Fight.bossTimeSlider.value);
         }
 
-        // J6 ---------------------------------------------------------------------------------
+        // Ultimates --------------------------------------------------------------------------
 
         [Fact]
         public void TheFirstHeroUltimateSendsTheAutoTapCube()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J2: the coin counter through the game, then the money arithmetic and formats.</summary>
+    /// <summary>The coin counter through the game, then the money arithmetic and formats.</summary>
     public class MoneyTests
     {
         [Fact]

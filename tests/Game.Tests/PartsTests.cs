@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J20 to J22: services at start, PlayMaker actions, the small parts.</summary>
+    /// <summary>Services at start, PlayMaker actions, the small parts.</summary>
     public class PartsTests
     {
         /// <summary>Standard input for the start: "wait 0.05" (10 ms apart) while the awaited answer is

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J7 to J14: upgrades, quests, courier, offline earnings, auto tap, air strike,
+    /// <summary>Upgrades, quests, courier, offline earnings, auto tap, air strike,
     /// prestige and restart, played through the host.</summary>
     public class ProgressTests
     {
@@ -55,7 +55,7 @@ namespace Game.Tests
             Play.Run(host, "wait 3");
         }
 
-        // J7 ---------------------------------------------------------------------------------
+        // Upgrades ---------------------------------------------------------------------------
 
         [Fact]
         public void UpgradesTakeTheirCostAndRaiseTheStatsByTheirSteps()
@@ -203,7 +203,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J8 ---------------------------------------------------------------------------------
+        // Quests -----------------------------------------------------------------------------
 
         [Fact]
         public void EachQuestFromStageTwoTo42UnlocksItsHeroThenNoneIsLeft()
@@ -253,7 +253,7 @@ namespace Game.Tests
             Assert.False(new CurrencyQuest(item).CheckCondition());
         }
 
-        // J9 ---------------------------------------------------------------------------------
+        // Courier ----------------------------------------------------------------------------
 
         [Fact]
         public void EachCourierIsCountedAndLoggedAndEveryThirdPastTheSixthOffersThreeTimesForAnAd()
@@ -309,7 +309,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J10 --------------------------------------------------------------------------------
+        // Offline earnings -------------------------------------------------------------------
 
         [Fact]
         public void OfflinePayIsPartOfThirtyCourierPacksCappedAtEightHoursAndNoneForAQuarterHour()
@@ -335,7 +335,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J11 --------------------------------------------------------------------------------
+        // Auto tap ---------------------------------------------------------------------------
 
         [Fact]
         public void AutoTapCountsDownStopsAndGoesOnAfterARestart()
@@ -364,7 +364,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J12 --------------------------------------------------------------------------------
+        // Air strike -------------------------------------------------------------------------
 
         [Fact]
         public void AnAirStrikeHitsEveryEnemyAndNoneLeftAsksForTheQuestMenu()
@@ -393,7 +393,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J13 --------------------------------------------------------------------------------
+        // Prestige ---------------------------------------------------------------------------
 
         [Fact]
         public void PrestigeStartsTheWarAgainAndPaysRedPowerForTheStageReached()
@@ -426,7 +426,7 @@ namespace Game.Tests
             Assert.Empty(Engine.Errors);
         }
 
-        // J14 --------------------------------------------------------------------------------
+        // Restart ----------------------------------------------------------------------------
 
         [Fact]
         public void RestartClearsTheSavesAndGemsAndLoadsTheLevelAgain()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>J1, J15 to J19: saved progress, menus and boxes, cool-downs, dialogues, the start screen, the play log.</summary>
+    /// <summary>Saved progress, menus and boxes, cool-downs, dialogues, the start screen, the play log.</summary>
     public class ScreenTests
     {
         static bool Shown(Host host, string path)
