@@ -106,17 +106,17 @@ public class CoinsCurrrency
         List<int> val = new List<int>();
         int range = yc1.values.Count;
         int np = 0;
-        bool isGODMODE = false;
+        bool borrowed = false;
         for (int x = 0; x < range; x++)
         {
-            isGODMODE = false;
+            borrowed = false;
             int val1 = x < yc1.values.Count ? yc1.values[x] : 0;
             int val2 = x < yc2.values.Count ? yc2.values[x] : 0;
             // np is 0 or -1 (a borrow). [0, 1] − [1] gives [999999999, 0], trimmed to [999999999].
             if (val1 < val2 - np)
             {
                 val1 += 1000000000;
-                isGODMODE = true;
+                borrowed = true;
             }
             long temp = val1 - val2 + np;
             if (temp < 0)
@@ -125,7 +125,7 @@ public class CoinsCurrrency
                 Debug.Log("yc1: " + yc1.GetText() + "yc2: " + yc2.GetText());
             }
             val.Add((int)temp);
-            np = isGODMODE ? -1 : 0;
+            np = borrowed ? -1 : 0;
         }
         
         CoinsCurrrency tempCon = new CoinsCurrrency();
@@ -337,8 +337,7 @@ public class CoinsCurrrency
     {
         string s = GetText();
         int subCount = s.Length > 18 ? 18 : s.Length;
-        long result = long.Parse(s.Substring(0, subCount));
-        return result;
+        return long.Parse(s.Substring(0, subCount));
     }
 
     public string GetText()
@@ -436,7 +435,6 @@ public class CoinsCurrrency
 	/// subtraction clamps at zero.
 	/// </summary>
 	public static float Remap (CoinsCurrrency x, CoinsCurrrency A, CoinsCurrrency B, float C, float D) {
-		float val = C + (x-A) / (B-A) * (D-C);
-        return val;
+		return C + (x-A) / (B-A) * (D-C);
    }
 }
