@@ -1206,11 +1206,11 @@ public class GameManager : PersistentSingleton<GameManager>
     public static void InitQuest()
     {
         List<QuestItem> listQuest = new List<QuestItem> {
-          new QuestItem().Create("New Herobot The Prime", 2, "Quest_optimus", "heroesUnlock", 0),
-          new QuestItem().Create("New Herobot Bee Bee", 9, "Quest_bumblebee", "heroesUnlock", 1),
-          new QuestItem().Create("New Herobot Bulk Head", 17, "Quest_0", "heroesUnlock", 2),
-          new QuestItem().Create("New Herobot Ratch", 33, "Quest_rachet", "heroesUnlock", 3),
-          new QuestItem().Create("New Herobot Magnus", 42, "Quest_magnus", "heroesUnlock", 4)
+          new QuestItem().Create("New Herobot The Prime", 2, "Quest_optimus", "heroesUnlock", (int)heroesUnlockQuest.heroUnlock1),
+          new QuestItem().Create("New Herobot Bee Bee", 9, "Quest_bumblebee", "heroesUnlock", (int)heroesUnlockQuest.heroUnlock2),
+          new QuestItem().Create("New Herobot Bulk Head", 17, "Quest_0", "heroesUnlock", (int)heroesUnlockQuest.heroUnlock3),
+          new QuestItem().Create("New Herobot Ratch", 33, "Quest_rachet", "heroesUnlock", (int)heroesUnlockQuest.heroUnlock4),
+          new QuestItem().Create("New Herobot Magnus", 42, "Quest_magnus", "heroesUnlock", (int)heroesUnlockQuest.heroUnlock5)
         };
         ES2.Save<QuestItem>(listQuest, "db.txt?tag=quest_list");
     }
