@@ -391,7 +391,7 @@ namespace Combo
 			// currentStage / 20f gives the stage's position in a 20-stage cycle as a percent:
 			// stage 47 gives 2.35, so min is 35. Each stage adds 5, so min is always a multiple of
 			// 5 from 0 to 95.
-			float min = (float)(currentStage / 20f);
+			float min = currentStage / 20f;
 			// RoundToInt absorbs float error in the fraction; without it 0.35 * 100 could land
 			// just off 35 and miss the equality checks below.
 			min = Mathf.RoundToInt((min - Mathf.FloorToInt (min)) * 100);
@@ -607,7 +607,7 @@ namespace Combo
 			int waveIndex = parttern[UnityEngine.Random.Range (0, parttern.Length)];
 
 			int[] modelId = new int[0];
-			float min = (float)(currentStage / 20f);
+			float min = currentStage / 20f;
 			min = Mathf.RoundToInt((min - Mathf.FloorToInt (min)) * 100);
 
 			if (min == 0) {
@@ -1116,12 +1116,12 @@ namespace Combo
 
 		public virtual void SetupOfflineEarning ()
 		{
-			if ((long)GameManager.Instance.singleModeData ["formTime"] > 0) {
+			if (GameManager.Instance.singleModeData ["formTime"] > 0) {
 
 				// The full 8-hour reward equals 30 courier packs.
 				CoinsCurrrency offlineCoin = (flyPack.coin * 10) * 3 ;
 				float maxFormTime = 28800f;
-				double saveTime = (long)GameManager.Instance.singleModeData ["formTime"];
+				double saveTime = GameManager.Instance.singleModeData ["formTime"];
 				// Seconds since the Unix epoch in local time, matching the stored formTime only if
 				// that was saved the same way.
 				double dateTime = (DateTime.Now - new DateTime (1970, 1, 1)).TotalSeconds;
@@ -1130,7 +1130,7 @@ namespace Combo
 				// hours gives half of offlineCoin.
 				float clampDistanceTime = (float)distanceTime < maxFormTime ? (float)distanceTime : maxFormTime;
 
-				float distance = (float)clampDistanceTime / maxFormTime;
+				float distance = clampDistanceTime / maxFormTime;
 				// Absences of 15 minutes or less give no reward, but formTime is still reset so
 				// the same absence is not paid twice.
 				if (distanceTime > 900) {
