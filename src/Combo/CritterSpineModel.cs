@@ -189,8 +189,7 @@ public class CritterSpineModel : MonoBehaviour {
     /// </summary>
     public void SetStateBeforeDisable(State newModelState)
     {
-        string state = GetAnimationName(newModelState);
-        skeletonAnimation.AnimationState.SetAnimation(0, state, true);
+        skeletonAnimation.AnimationState.SetAnimation(0, GetAnimationName(newModelState), true);
     }
 
     public void Turn(bool faceLeft)

@@ -377,9 +377,7 @@ namespace Combo
 
         public virtual CoinsCurrrency GetDamage(){
             
-            CoinsCurrrency dame = critterStat._attack * bonusDamage;
-
-            return dame;
+            return critterStat._attack * bonusDamage;
         }
 
 
