@@ -120,9 +120,9 @@ namespace Combo
 
             if (SpawnEffect != null)
             {
-                GameObject obj = Instantiate(SpawnEffect, hit.Point, transform.rotation);
-                obj.transform.parent = Container;
-                obj.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                GameObject effect = Instantiate(SpawnEffect, hit.Point, transform.rotation);
+                effect.transform.parent = Container;
+                effect.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
             }
             artifactAnim.SetTrigger("Shoot");
 
@@ -141,7 +141,7 @@ namespace Combo
 
             Destination = enemyTarget.model.GetRootBone();
 
-            PathedProjectile clone = (PathedProjectile)Instantiate(Projectile, hit, transform.rotation);
+            PathedProjectile clone = Instantiate(Projectile, hit, transform.rotation);
             clone.transform.parent = Container;
             clone.name = "touchProjectile";
             clone.transform.localScale = Vector3.one;
@@ -259,10 +259,10 @@ namespace Combo
 
         public void SpawnCoinBonus()
         {
-            GameObject obj = Instantiate(coinPackBonusPref, spawnCoinBonusPoint.transform.position, transform.rotation);
-            obj.transform.SetParent(coinCointainer);
-            obj.GetComponent<RectTransform>().localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            obj.GetComponent<CoinPackManager>().DropCoinPack(bonusCoin);
+            GameObject coinPack = Instantiate(coinPackBonusPref, spawnCoinBonusPoint.transform.position, transform.rotation);
+            coinPack.transform.SetParent(coinCointainer);
+            coinPack.GetComponent<RectTransform>().localScale = new Vector3(0.5f, 0.5f, 0.5f);
+            coinPack.GetComponent<CoinPackManager>().DropCoinPack(bonusCoin);
             artifactCoin.GetComponent<Animator>().SetTrigger("Shoot");
 
         }
