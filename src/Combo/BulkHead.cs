@@ -132,8 +132,6 @@ namespace Combo
             hero.SetupCoolDown(skill_left_coolDown, skill_right_coolDown, skill_Ultimate_coolDown);
             // Assigned after Load so the hero gets the loaded list, not the defaults.
             hero.skillPoint = skillPoint;
-            // Seeded as a long because Load unboxes the stored value with a (long) cast, and that
-            // cast needs the exact boxed type.
             if (!GameManager.Instance.singleModeData.ContainsKey(tagFile + "_SkillPoint"))
 {
                 GameManager.Instance.singleModeData.Add(tagFile + "_SkillPoint", Convert.ToInt64(0f));
@@ -157,7 +155,7 @@ namespace Combo
             {
                 if (GameManager.Instance.singleModeData.ContainsKey(tagFile + "_SkillPoint"))
                 {
-                     hero.freePointSkill = Mathf.RoundToInt((long)GameManager.Instance.singleModeData[tagFile + "_SkillPoint"]);
+                     hero.freePointSkill = Mathf.RoundToInt(GameManager.Instance.singleModeData[tagFile + "_SkillPoint"]);
                 }
 
                 skillPoint = temp;
