@@ -86,7 +86,7 @@ namespace Combo
                 DateTime dt = new DateTime(1970, 1, 1);
                 TimeSpan ts = DateTime.Now - dt;
                 long unixt = (long)ts.TotalSeconds;
-                coolDownTime = (float)this.coolDownTime - ((float)(unixt - GameManager.Instance.singleModeData["start_" + buttonSlot]));
+                coolDownTime = this.coolDownTime - ((float)(unixt - GameManager.Instance.singleModeData["start_" + buttonSlot]));
             }
 
             if (coolDownTime > 0)
@@ -100,7 +100,7 @@ namespace Combo
             if (layer.fillAmount > 0f)
             {
                 // Eases the fill toward remaining/max; for example, 30 of 60 s gives 0.5.
-                layer.fillAmount = Mathf.Lerp(layer.fillAmount, MMMaths.Remap(coolDownTime, 0f, (float)maxCdTime, 0f, 1f), 1.0f * Time.deltaTime);
+                layer.fillAmount = Mathf.Lerp(layer.fillAmount, MMMaths.Remap(coolDownTime, 0f, maxCdTime, 0f, 1f), 1.0f * Time.deltaTime);
             }
             else
             {
@@ -118,7 +118,7 @@ namespace Combo
             GameManager.Instance.singleModeData["max_" + buttonSlot] = (long)maxCdTime;
             coolDownTime = time;
             GetComponent<Button>().interactable = false;
-            layer.fillAmount = MMMaths.Remap(coolDownTime, 0f, (float)maxCdTime, 0f, 1f);
+            layer.fillAmount = MMMaths.Remap(coolDownTime, 0f, maxCdTime, 0f, 1f);
             layer.gameObject.SetActive(true);
             layerOverlay.SetActive(true);
             numberText.text = ConverSecondToMin(Mathf.FloorToInt(time));
