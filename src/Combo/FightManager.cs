@@ -914,14 +914,14 @@ namespace Combo
 			int slotIndex = 0;
 
 			totalHealth.maxValue = totalHealth.minValue = totalHealth.value = 0;
-			float isElite = 0f;
+			float spawnDelay = 0f;
 		
 			for (int i = 0; i < models.Length; i++)
 			{
-				isElite = 0f;
-				// The last two of five, or of four, enemies are elite with isElite 0.5.
+				spawnDelay = 0f;
+				// The last two of five, or of four, enemies come in 0.5 s later.
 				if ((i >= 3 && models.Length == 5 ) || (i >= 2 && models.Length == 4))  {
-					isElite = 0.5f;
+					spawnDelay = 0.5f;
 				}
 				index = models [i];
 				slotIndex = posSlot [i];
@@ -940,7 +940,7 @@ namespace Combo
 				// waveCoins[currentStage].
 				currentStat._coin = _stageCoinManager.waveCoins [currentStage]*(1f/models.Length);
 
-				enemies [slotIndex].initCritter(currentStat, index, slotIndex, this, isElite);
+				enemies [slotIndex].initCritter(currentStat, index, slotIndex, this, spawnDelay);
 
 				// Any model 3 or above is treated as the boss and starts the boss timer UI.
 				if (index >= 3) {

@@ -362,7 +362,7 @@ namespace Combo
             // tenth below rather than compared exactly.
             curUpdateLevel += 0.1f;
 
-            float returnValue = curUpdateLevel - Mathf.FloorToInt(curUpdateLevel);
+            float subStep = curUpdateLevel - Mathf.FloorToInt(curUpdateLevel);
 
             // The cost has to be computed from the level before this step, because lastUpdateCost
             // is replaced right after the payment.
@@ -379,10 +379,10 @@ namespace Combo
             PersistentSingleton<GameManager>.Instance.DecreaseCoin(totalUpdateCost);
 
 
-            returnValue = Mathf.Round(returnValue * 10);
+            subStep = Mathf.Round(subStep * 10);
 
             PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._level = curUpdateLevel;
-            if (returnValue <= 5)
+            if (subStep <= 5)
             {
                 PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._attack =
                     PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._attack * changeStatRateNormal;
@@ -391,7 +391,7 @@ namespace Combo
                     PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._health * changeStatRateNormal;
                 // Reaching sub-step 5 means the next click is a promotion, so a notification is
                 // flagged for this slot.
-                if (returnValue == 5)
+                if (subStep == 5)
                 {
                     isHeroNeedNotify[slotIndex] = true;
                 }
@@ -606,19 +606,19 @@ namespace Combo
             float changeStatRateBoss = 3.5f;
 
 
-            CoinsCurrrency returnValue = PersistentSingleton<GameManager>.Instance.currentMember[slotIndex].lastUpdateCost;
+            CoinsCurrrency lastCost = PersistentSingleton<GameManager>.Instance.currentMember[slotIndex].lastUpdateCost;
             // A zero or negative last cost means no upgrade has been bought yet for this slot.
-            returnValue = returnValue <= new CoinsCurrrency(0) ? new CoinsCurrrency(heroLevelUpdateCosts[slotIndex]) : returnValue;
+            lastCost = lastCost <= new CoinsCurrrency(0) ? new CoinsCurrrency(heroLevelUpdateCosts[slotIndex]) : lastCost;
 
             float curUpdateLevel = PersistentSingleton<GameManager>.Instance.currentMember[slotIndex]._level;
 
             curUpdateLevel = curUpdateLevel + 0.1f;
 
-            float returnText = Mathf.Round((curUpdateLevel - Mathf.FloorToInt(curUpdateLevel)) * 10);
+            float subStep = Mathf.Round((curUpdateLevel - Mathf.FloorToInt(curUpdateLevel)) * 10);
 
-            CoinsCurrrency totalUpdateCost = returnValue;
+            CoinsCurrrency totalUpdateCost = lastCost;
 
-            if (returnText <= 5)
+            if (subStep <= 5)
             {
                 if (slotIndex == 0 && curUpdateLevel < 2)
                 {
@@ -626,7 +626,7 @@ namespace Combo
                 }
 
 
-                totalUpdateCost = returnValue * changeStatRate;
+                totalUpdateCost = lastCost * changeStatRate;
             }
             else
             {
@@ -634,7 +634,7 @@ namespace Combo
                 {
                     changeStatRateBoss = 4.5f;
                 }
-                totalUpdateCost = returnValue * changeStatRateBoss;
+                totalUpdateCost = lastCost * changeStatRateBoss;
             }
 
 
@@ -664,11 +664,11 @@ namespace Combo
             curUpdateLevel = curUpdateLevel + 0.1f;
             // Rounded to whole tenths as in UpdateHeroLevel, so float error near sub-step 5
             // doesn't pick the other branch.
-            float returnText = Mathf.Round((curUpdateLevel - Mathf.FloorToInt(curUpdateLevel)) * 10);
+            float subStep = Mathf.Round((curUpdateLevel - Mathf.FloorToInt(curUpdateLevel)) * 10);
 
             CoinsCurrrency[] curStatArray;
 
-            if (returnText <= 5)
+            if (subStep <= 5)
             {
                 curStatArray = new CoinsCurrrency[2]
                 {
@@ -882,19 +882,19 @@ namespace Combo
             float sublevelChange = 1.35f;
             float levelChange = 10;
 
-            CoinsCurrrency returnText = PersistentSingleton<GameManager>.Instance.touchWeaponData.lastUpdateCost;
+            CoinsCurrrency lastCost = PersistentSingleton<GameManager>.Instance.touchWeaponData.lastUpdateCost;
             float curUpdateLevel = PersistentSingleton<GameManager>.Instance.touchWeaponData.secondLevel;
             curUpdateLevel++;
 
-            CoinsCurrrency totalUpdateCost = returnText;
+            CoinsCurrrency totalUpdateCost = lastCost;
 
             if (curUpdateLevel <= 10)
             {
-                totalUpdateCost = returnText * sublevelChange;
+                totalUpdateCost = lastCost * sublevelChange;
             }
             else
             {
-                totalUpdateCost = returnText * levelChange;
+                totalUpdateCost = lastCost * levelChange;
             }
 
             totalUpdateCost = totalUpdateCost > new CoinsCurrrency(0) ? totalUpdateCost : new CoinsCurrrency(14);
@@ -922,8 +922,6 @@ namespace Combo
         /// </summary>
         public void UpdateMainBlock(bool isLock)
         {
-            Transform MainUpdateBoard = mainBtn.transform.parent;
-
             Slider _MainUpdateProcess = _heroUpdateObjs._MainUpdateProcess;
 
             if (isLock)
