@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's PlayerPrefs (not the real engine): int / float / string values
+// Stand-in for the Unity engine's PlayerPrefs (not the real engine): int and string values
 // kept in PlayerPrefs.json in Application.persistentDataPath, read on first use in that folder.
 // Every change is written to the file at once (as if Save were called each time).
 using System;
